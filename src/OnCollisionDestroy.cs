@@ -1,0 +1,35 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Spawns explosion and smoke on impact and removes this object one second later.
+/// </summary>
+public class OnCollisionDestroy : MonoBehaviour
+{
+
+
+    public GameObject ExplosionParticle;
+    public ParticleSystem SmokeParticle;
+
+    void OnCollisionEnter(Collision col )
+    {
+
+        // Magnitude is never negative, so every collision passes this check.
+        if (col.relativeVelocity.magnitude >= 0)
+        {
+
+            Instantiate(ExplosionParticle,transform.position,transform.rotation);
+            Instantiate(SmokeParticle, transform.position, transform.rotation);
+            StartCoroutine(COR_DelayDestroy());
+            
+        }
+       
+    }
+    IEnumerator COR_DelayDestroy()
+    {
+        yield return new WaitForSeconds(1);
+        Destroy(gameObject);
+    }
+    
+}
