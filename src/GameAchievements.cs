@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Keeps per-achievement records looked up by uniqName. Unlock and SetAchievementState have empty
-/// bodies, so unlocking changes no state.
+/// Keeps per-achievement records looked up by uniqName. Unlock records an achievement once and saves
+/// it; SetAchievementState loads the saved states at Start.
 /// </summary>
 public class GameAchievements : Singleton<GameAchievements>
 {
@@ -34,7 +34,13 @@ public class GameAchievements : Singleton<GameAchievements>
 
 	public void Unlock(string achievementUniqName)
 	{
-		
+		AchievementData achievement = GetAchievement(achievementUniqName);
+		if (achievement != null && !achievement.WasUnlocked)
+		{
+			achievement.WasUnlocked = true;
+			SaveManager.SetBool("achievement_" + achievement.uniqName, true);
+			Debug.Log("Achievement unlocked: " + achievement.uniqName);
+		}
 	}
 
 
@@ -55,7 +61,10 @@ public class GameAchievements : Singleton<GameAchievements>
 
 	void SetAchievementState()
 	{
-
+		if (achievements != null)
+		{
+			achievements.ForEach(x => x.WasUnlocked = SaveManager.GetBool("achievement_" + x.uniqName, false));
+		}
 	}
 
 

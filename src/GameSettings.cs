@@ -65,6 +65,11 @@ public class GameSettings : Singleton<GameSettings>
     private TooltipController _TooltipController;
 	private LoadingIcon _LoadingIcon;
 
+	void Awake()
+	{
+		player = GameObject.FindGameObjectWithTag("Player");
+		mainCamera = Camera.main.gameObject;
+	}
 
 	public WeaponController WeaponController
 	{

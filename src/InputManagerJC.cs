@@ -75,6 +75,22 @@ public class InputManagerJC : MonoBehaviour
         buttonB = (KeyCode)Enum.Parse(typeof(KeyCode), PlayerPrefs.GetString(ButtonName.ButtonB.ToString(), defaultButtonsValues[ButtonName.ButtonB]));
         buttonX = (KeyCode)Enum.Parse(typeof(KeyCode), PlayerPrefs.GetString(ButtonName.ButtonX.ToString(), defaultButtonsValues[ButtonName.ButtonX]));
         buttonY = (KeyCode)Enum.Parse(typeof(KeyCode), PlayerPrefs.GetString(ButtonName.ButtonY.ToString(), defaultButtonsValues[ButtonName.ButtonY]));
+        buttonLeftBumper = KeyCode.JoystickButton4;
+    }
+
+    /// <summary>
+    /// The key that went down in this frame, or KeyCode.None.
+    /// </summary>
+    public KeyCode GetAnyKeyDown()
+    {
+        foreach (KeyCode key in Enum.GetValues(typeof(KeyCode)))
+        {
+            if (Input.GetKeyDown(key))
+            {
+                return key;
+            }
+        }
+        return KeyCode.None;
     }
 
     /// <summary>

@@ -20,7 +20,7 @@ public class InputTextInitializer : MonoBehaviour
         LoadConfiguredValue();
 	}
 	
-    private void LoadConfiguredValue()
+    public void LoadConfiguredValue()
     {
         // buttonID must be set in the inspector; ButtonNone has no default and would throw on the
         // dictionary lookup.

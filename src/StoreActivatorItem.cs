@@ -24,10 +24,12 @@ public class StoreActivatorItem : MonoBehaviour, IUiItem
 
 	public void OnSelect()
 	{
+		IsSelected = true;
 	}
 
 	public void OnDeselect()
 	{
+		IsSelected = false;
 	}
 
 	public void OnClick()

@@ -55,7 +55,7 @@ public class SubtitlesController : MonoBehaviour
     /// Only clears the text unless disableObject is true, in which case the cutscene objects are
     /// hidden as well.
     /// </summary>
-    public void HideText(bool disableObject)
+    public void HideText(bool disableObject = false)
     {
         if (subtitlesTekst)
         {

@@ -1,0 +1,182 @@
+// Stand-in for Unity's scene manager (UnityEngine.SceneManagement): scenes that the host registers by name and
+// build index and builds in code when they load; single loads replace every scene but DontDestroyOnLoad, additive
+// loads add one; the loads asked for during a frame happen at its end.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace UnityEngine.SceneManagement
+{
+    public enum LoadSceneMode
+    {
+        Single,
+        Additive
+    }
+
+    internal sealed class SceneData
+    {
+        internal string name;
+        internal int buildIndex;
+        internal Action build;
+        internal bool isLoaded;
+    }
+
+    public struct Scene
+    {
+        internal readonly SceneData data;
+
+        internal Scene(SceneData data)
+        {
+            this.data = data;
+        }
+
+        public string name
+        {
+            get { return data == null ? null : data.name; }
+        }
+
+        public int buildIndex
+        {
+            get { return data == null ? -1 : data.buildIndex; }
+        }
+
+        public bool isLoaded
+        {
+            get { return data != null && data.isLoaded; }
+        }
+
+        public bool IsValid()
+        {
+            return data != null;
+        }
+    }
+
+    public static class SceneManager
+    {
+        private static readonly List<SceneData> _registered = new List<SceneData>();
+        private static readonly List<KeyValuePair<AsyncOperation, Action>> _operations = new List<KeyValuePair<AsyncOperation, Action>>();
+
+        internal static SceneData buildingScene;
+        internal static SceneData activeScene = new SceneData { name = "Untitled", buildIndex = -1, isLoaded = true };
+        internal static readonly SceneData dontDestroyOnLoadScene = new SceneData { name = "DontDestroyOnLoad", buildIndex = -1, isLoaded = true };
+
+        /// <summary>
+        /// Puts a scene in the build settings: the host's code that builds its objects, under its name and build
+        /// index. Not a Unity member: it stands for the scene files and the build settings.
+        /// </summary>
+        public static void Register(int buildIndex, string name, Action build)
+        {
+            _registered.RemoveAll(x => x.buildIndex == buildIndex || x.name == name);
+            _registered.Add(new SceneData { name = name, buildIndex = buildIndex, build = build });
+        }
+
+        public static int sceneCount
+        {
+            get { return _registered.FindAll(x => x.isLoaded).Count; }
+        }
+
+        public static Scene GetActiveScene()
+        {
+            return new Scene(activeScene);
+        }
+
+        public static Scene GetSceneByName(string name)
+        {
+            return new Scene(_registered.Find(x => x.name == name));
+        }
+
+        public static Scene GetSceneAt(int index)
+        {
+            return new Scene(_registered.FindAll(x => x.isLoaded)[index]);
+        }
+
+        public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
+        {
+            LoadSceneAsync(sceneName, mode);
+        }
+
+        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single)
+        {
+            LoadSceneAsync(sceneBuildIndex, mode);
+        }
+
+        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
+        {
+            return Load(_registered.Find(x => x.name == sceneName), sceneName, mode);
+        }
+
+        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single)
+        {
+            return Load(_registered.Find(x => x.buildIndex == sceneBuildIndex), sceneBuildIndex.ToString(), mode);
+        }
+
+        public static AsyncOperation UnloadSceneAsync(string sceneName)
+        {
+            SceneData scene = _registered.Find(x => x.name == sceneName);
+            if (scene == null || !scene.isLoaded)
+            {
+                throw new ArgumentException("Scene to unload is invalid");
+            }
+            return Enqueue(() =>
+            {
+                Engine.DestroyScene(scene);
+                scene.isLoaded = false;
+            });
+        }
+
+        private static AsyncOperation Load(SceneData scene, string label, LoadSceneMode mode)
+        {
+            if (scene == null)
+            {
+                Debug.LogError("Scene '" + label + "' couldn't be loaded because it has not been added to the build settings.");
+                return null;
+            }
+            return Enqueue(() =>
+            {
+                if (mode == LoadSceneMode.Single)
+                {
+                    foreach (SceneData loaded in _registered)
+                    {
+                        if (loaded.isLoaded)
+                        {
+                            Engine.DestroyScene(loaded);
+                            loaded.isLoaded = false;
+                        }
+                    }
+                    Engine.DestroyScene(activeScene);
+                    activeScene = scene;
+                }
+                scene.isLoaded = true;
+                Engine.BuildScene(scene);
+            });
+        }
+
+        private static AsyncOperation Enqueue(Action action)
+        {
+            AsyncOperation operation = new AsyncOperation();
+            _operations.Add(new KeyValuePair<AsyncOperation, Action>(operation, action));
+            return operation;
+        }
+
+        internal static void ProcessOperations()
+        {
+            while (_operations.Count > 0)
+            {
+                KeyValuePair<AsyncOperation, Action> next = _operations[0];
+                _operations.RemoveAt(0);
+                next.Value();
+                next.Key.isDone = true;
+            }
+        }
+
+        internal static void ResetScenes()
+        {
+            _operations.Clear();
+            foreach (SceneData scene in _registered)
+            {
+                scene.isLoaded = false;
+            }
+            activeScene = new SceneData { name = "Untitled", buildIndex = -1, isLoaded = true };
+        }
+    }
+}
