@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Base of the weapons. While it is enabled, held and the attack button is down, it fires its ammo prefab from the
-/// muzzle, one round a shot and at most one shot every fireRate seconds; no shot leaves during reloadTime after a
-/// Reload, which fills the magazine.
+/// Base of the weapons. While it is enabled, held and the attack button is down, and no menu or gazed UI item takes
+/// the press, it fires its ammo prefab from the muzzle, one round a shot and at most one shot every fireRate seconds;
+/// no shot leaves during reloadTime after a Reload, which fills the magazine.
 /// </summary>
 public class BasicLauncher : MonoBehaviour
 {
@@ -50,7 +50,8 @@ public class BasicLauncher : MonoBehaviour
 
         bool isHeld = Singleton<GameSettings>.Instance.WeaponController.CurrentWeapon == this;
         if (IsEnabled && isHeld && Singleton<GameInput>.Instance.AttackButton && _ammoCount > 0 && !ReloadingIsRunning
-            && Time.time >= _NextShotTime && !Singleton<GameController>.Instance.IsAnyGUIActive)
+            && Time.time >= _NextShotTime && !Singleton<GameController>.Instance.IsAnyGUIActive
+            && !Singleton<GameController>.Instance.UiSelectorDetectedItem)
         {
             _NextShotTime = Time.time + fireRate;
             _ammoCount--;

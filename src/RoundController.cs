@@ -14,17 +14,14 @@ public class RoundController : MonoBehaviour
         RoundEnd
     }
 
-    private bool _IsPhaseRunning;
-
-    public RoundState RoundPhase { get; private set; }
-
     /// <summary>
     /// The level's spawn system.
     /// </summary>
-    public EnemySpawnSystem SpawnSystem
-    {
-        get { return Singleton<GameSettings>.Instance.EnemySystem; }
-    }
+    public EnemySpawnSystem SpawnSystem;
+
+    private bool _IsPhaseRunning;
+
+    public RoundState RoundPhase { get; private set; }
 
     private void Awake()
     {

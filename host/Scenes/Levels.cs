@@ -36,11 +36,14 @@ namespace Host.Scenes
             slide.farEnd = Kit.Obj("LiftTop", level, 6f, 6f, 14f).transform;
             slide.speed = 1f;
 
-            // Enemies on the left path walk through a tunnel: hidden on the way in, shown again on the way out.
+            // Enemies on the left path walk through a tunnel: hidden on the way in, shown again on the way out. The
+            // trigger volumes are on the Ignore Raycast layer, so that gaze and shots pass through them.
             GameObject tunnelIn = Kit.Obj("TunnelEntrance", level, -8f, 1f, 24f);
+            tunnelIn.layer = LayerMask.NameToLayer("Ignore Raycast");
             Kit.Box(tunnelIn, 4f, 2f, 1f).isTrigger = true;
             tunnelIn.AddComponent<RendererDisabler>();
             GameObject tunnelOut = Kit.Obj("TunnelExit", level, -5f, 1f, 18f);
+            tunnelOut.layer = tunnelIn.layer;
             Kit.Box(tunnelOut, 4f, 2f, 1f).isTrigger = true;
             tunnelOut.AddComponent<RendererEnabler>();
 
@@ -126,8 +129,8 @@ namespace Host.Scenes
         }
 
         /// <summary>
-        /// What every level has: the spawn point, the ground, the round, the store, the spawn system with its two
-        /// walking paths at pathHeight, and a cutscene when asked.
+        /// What every level has: the spawn point, the ground, a lamp's flare, the round, the store, the spawn system
+        /// with its two walking paths at pathHeight, and a cutscene when asked.
         /// </summary>
         private static Transform Common(string name, float x, bool cutscene, float pathHeight = 0f)
         {
@@ -139,11 +142,15 @@ namespace Host.Scenes
             Kit.Model(ground);
             Kit.Box(ground, 200f, 1f, 200f);
 
+            GameObject flare = Kit.Obj("LampFlare", level, 0f, 6f, 25f);
+            flare.AddComponent<LensFlare>();
+            flare.AddComponent<LensFlareUpdater>();
+
             RoundController round = Kit.Obj("Round", level).AddComponent<RoundController>();
             Store(level, round);
 
             GameObject spawnSystem = Kit.Obj("EnemySpawnSystem", level);
-            spawnSystem.AddComponent<EnemySpawnSystem>();
+            round.SpawnSystem = spawnSystem.AddComponent<EnemySpawnSystem>();
             PathsController paths = Kit.Obj("Paths", spawnSystem.transform).AddComponent<PathsController>();
             paths.WalkingPath = new List<GameObject>();
             foreach (float side in new[] { -1f, 1f })

@@ -84,7 +84,7 @@ namespace Host.Scenes
 
             Crosshair(head.transform, noOcclusion);
             Hud(head.transform);
-            PopUp(head.transform);
+            PopUp(rig, head);
 
             DebugConsole console = Kit.Obj("Console", head.transform, 0f, -0.5f, 2f).AddComponent<DebugConsole>();
             console.consoleTextField = new TextMesh[3];
@@ -201,11 +201,14 @@ namespace Host.Scenes
             hud.slowToken = Kit.Label("HudSlowTokens", hud.hudCamera.transform, string.Empty);
         }
 
-        private static void PopUp(Transform head)
+        /// <summary>
+        /// The pause pop-up stands before the player at head height, on the rig, so that the gaze moves over it.
+        /// </summary>
+        private static void PopUp(Transform rig, GameObject head)
         {
             int popUpLayer = LayerMask.NameToLayer("BackPopUp");
-            MenuPopUp popUp = Kit.Obj("PopUp", head).AddComponent<MenuPopUp>();
-            popUp.cameraObj = head.gameObject;
+            MenuPopUp popUp = Kit.Obj("PopUp", rig, 0f, 1.7f, 0f).AddComponent<MenuPopUp>();
+            popUp.cameraObj = head;
             popUp.canvas = Kit.Inactive(Kit.Obj("PopUpCanvas", popUp.transform, 0f, 0f, 0.9f));
             popUp.popopUI = popUp.canvas;
             popUp.layerMask = LayerMask.GetMask("BackPopUp");

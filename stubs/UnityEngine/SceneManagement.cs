@@ -1,6 +1,6 @@
 // Stand-in for Unity's scene manager (UnityEngine.SceneManagement): scenes that the host registers by name and
 // build index and builds in code when they load; single loads replace every scene but DontDestroyOnLoad, additive
-// loads add one; the loads asked for during a frame happen at its end.
+// loads add one. LoadScene and unloads happen at the end of the frame; LoadSceneAsync takes half a second.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -54,7 +54,9 @@ namespace UnityEngine.SceneManagement
     public static class SceneManager
     {
         private static readonly List<SceneData> _registered = new List<SceneData>();
-        private static readonly List<KeyValuePair<AsyncOperation, Action>> _operations = new List<KeyValuePair<AsyncOperation, Action>>();
+        private const int AsyncLoadFrames = 25;
+
+        private static readonly List<Operation> _operations = new List<Operation>();
 
         internal static SceneData buildingScene;
         internal static SceneData activeScene = new SceneData { name = "Untitled", buildIndex = -1, isLoaded = true };
@@ -92,22 +94,17 @@ namespace UnityEngine.SceneManagement
 
         public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
         {
-            LoadSceneAsync(sceneName, mode);
+            Load(_registered.Find(x => x.name == sceneName), sceneName, mode, 0);
         }
 
         public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single)
         {
-            LoadSceneAsync(sceneBuildIndex, mode);
+            Load(_registered.Find(x => x.buildIndex == sceneBuildIndex), sceneBuildIndex.ToString(), mode, 0);
         }
 
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
         {
-            return Load(_registered.Find(x => x.name == sceneName), sceneName, mode);
-        }
-
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single)
-        {
-            return Load(_registered.Find(x => x.buildIndex == sceneBuildIndex), sceneBuildIndex.ToString(), mode);
+            return Load(_registered.Find(x => x.name == sceneName), sceneName, mode, AsyncLoadFrames);
         }
 
         public static AsyncOperation UnloadSceneAsync(string sceneName)
@@ -117,21 +114,21 @@ namespace UnityEngine.SceneManagement
             {
                 throw new ArgumentException("Scene to unload is invalid");
             }
-            return Enqueue(() =>
+            return Enqueue(0, () =>
             {
                 Engine.DestroyScene(scene);
                 scene.isLoaded = false;
             });
         }
 
-        private static AsyncOperation Load(SceneData scene, string label, LoadSceneMode mode)
+        private static AsyncOperation Load(SceneData scene, string label, LoadSceneMode mode, int frames)
         {
             if (scene == null)
             {
                 Debug.LogError("Scene '" + label + "' couldn't be loaded because it has not been added to the build settings.");
                 return null;
             }
-            return Enqueue(() =>
+            return Enqueue(frames, () =>
             {
                 if (mode == LoadSceneMode.Single)
                 {
@@ -151,22 +148,31 @@ namespace UnityEngine.SceneManagement
             });
         }
 
-        private static AsyncOperation Enqueue(Action action)
+        private static AsyncOperation Enqueue(int frames, Action action)
         {
-            AsyncOperation operation = new AsyncOperation();
-            _operations.Add(new KeyValuePair<AsyncOperation, Action>(operation, action));
+            Operation operation = new Operation { readyFrame = Time.frameCount + frames, action = action };
+            _operations.Add(operation);
             return operation;
         }
 
+        /// <summary>
+        /// Carries out, in the order asked, the loads and unloads whose time has come.
+        /// </summary>
         internal static void ProcessOperations()
         {
-            while (_operations.Count > 0)
+            while (_operations.Count > 0 && _operations[0].readyFrame <= Time.frameCount)
             {
-                KeyValuePair<AsyncOperation, Action> next = _operations[0];
+                Operation next = _operations[0];
                 _operations.RemoveAt(0);
-                next.Value();
-                next.Key.isDone = true;
+                next.action();
+                next.isDone = true;
             }
+        }
+
+        private sealed class Operation : AsyncOperation
+        {
+            internal int readyFrame;
+            internal Action action;
         }
 
         internal static void ResetScenes()
