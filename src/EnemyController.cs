@@ -3,7 +3,7 @@ using AlviLix.BasicApi;
 using UnityEngine;
 
 /// <summary>
-/// Base of the enemies. From Start it walks the waypoints of its path at its speed times globalSpeedMultiplier,
+/// Base of the enemies. From Start, or from StartMoving, it walks the waypoints of its path at its speed times globalSpeedMultiplier,
 /// then runs at the player; within DistanceToAttack it attacks and kills the player. It takes damage until its
 /// health is gone; then it adds the kill, points and cash to the player's stats, plays its death, fades and is
 /// destroyed.
@@ -61,7 +61,10 @@ public class EnemyController : MonoBehaviour
         CurrentSpeed = StartSpeed;
         _StartPosition = transform;
         m_Anim = AnimatorUpdater;
-        StartMoving();
+        if (_WaypointTransform != null)
+        {
+            StartMoving();
+        }
     }
 
     protected virtual void Update()

@@ -20,6 +20,9 @@ namespace Tests
 
         public Play(string dataFolder = null)
         {
+            // The enemies' shared statics outlive a run of the engine, as they would outlive a scene.
+            EnemyController.globalSpeedMultiplier = 1f;
+            EnemyControllerPink.KilledQuantity = 0;
             DataFolder = dataFolder ?? Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
             Application.persistentDataPath = DataFolder;
             Application.logMessageReceived += OnLog;

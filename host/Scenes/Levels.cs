@@ -130,7 +130,7 @@ namespace Host.Scenes
 
         /// <summary>
         /// What every level has: the spawn point, the ground, a lamp's flare, the round, the store, the spawn system
-        /// with its two walking paths at pathHeight, and a cutscene when asked.
+        /// with its two walking paths (one a side) at pathHeight, and a cutscene when asked.
         /// </summary>
         private static Transform Common(string name, float x, bool cutscene, float pathHeight = 0f)
         {
@@ -151,16 +151,15 @@ namespace Host.Scenes
 
             GameObject spawnSystem = Kit.Obj("EnemySpawnSystem", level);
             round.SpawnSystem = spawnSystem.AddComponent<EnemySpawnSystem>();
-            PathsController paths = Kit.Obj("Paths", spawnSystem.transform).AddComponent<PathsController>();
-            paths.WalkingPath = new List<GameObject>();
             foreach (float side in new[] { -1f, 1f })
             {
+                PathsController paths = Kit.Obj(side < 0 ? "LeftPaths" : "RightPaths", spawnSystem.transform).AddComponent<PathsController>();
                 GameObject path = Kit.Obj(side < 0 ? "LeftPath" : "RightPath", paths.transform, 10f * side, pathHeight, 30f);
                 Kit.Obj("Waypoint1", path.transform, 0f, 0f, 0f);
                 Kit.Obj("Waypoint2", path.transform, -2f * side, 0f, -8f);
                 Kit.Obj("Waypoint3", path.transform, -6f * side, 0f, -16f);
                 Kit.Obj("Waypoint4", path.transform, -9f * side, 0f, -24f);
-                paths.WalkingPath.Add(path);
+                paths.WalkingPath = new List<GameObject> { path };
             }
 
             if (cutscene)
@@ -187,16 +186,16 @@ namespace Host.Scenes
         }
 
         /// <summary>
-        /// Two spawn points, left and right at the far ends of the walking paths, at the given height.
+        /// Two spawn points, left and right at the far ends of their side's walking path, at the given height.
         /// </summary>
         private static List<Phase.SpawnPointData> Spawns(Transform level, GameObject[] enemies, float height)
         {
-            PathsController paths = level.GetComponentInChildren<PathsController>();
             List<Phase.SpawnPointData> spawns = new List<Phase.SpawnPointData>();
             foreach (float side in new[] { -1f, 1f })
             {
                 GameObject point = Kit.Obj(side < 0 ? "LeftSpawn" : "RightSpawn", level, 10f * side, height, 32f);
                 point.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
+                PathsController paths = level.Find("EnemySpawnSystem").Find(side < 0 ? "LeftPaths" : "RightPaths").GetComponent<PathsController>();
                 spawns.Add(new Phase.SpawnPointData { SpawnPoint = point, Enemies = new List<GameObject>(enemies), Paths = paths });
             }
             return spawns;
