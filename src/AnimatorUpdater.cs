@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Plays an enemy's animator states and sets the animator's speed. StartAnimSpeed is the speed that the animator
-/// had when first used; the slow and fast motion effects scale from it.
+/// had when first used, kept after the enemy is gone; the slow and fast motion effects scale from it.
 /// </summary>
 public class AnimatorUpdater : MonoBehaviour
 {
@@ -18,18 +18,18 @@ public class AnimatorUpdater : MonoBehaviour
     {
         get
         {
-            if (_Animator == null)
-            {
-                _Animator = GetComponent<Animator>();
-                _StartAnimSpeed = _Animator.speed;
-            }
+            Init();
             return _Animator;
         }
     }
 
     public float StartAnimSpeed
     {
-        get { return CurrentAnimator != null ? _StartAnimSpeed : 1f; }
+        get
+        {
+            Init();
+            return _StartAnimSpeed;
+        }
     }
 
     public float CurrentAnimSpeed
@@ -60,5 +60,17 @@ public class AnimatorUpdater : MonoBehaviour
     public void SetAnimatorSpeed(float speed)
     {
         CurrentAnimator.speed = speed;
+    }
+
+    /// <summary>
+    /// Takes the animator and its speed on first use.
+    /// </summary>
+    private void Init()
+    {
+        if (ReferenceEquals(_Animator, null))
+        {
+            _Animator = GetComponent<Animator>();
+            _StartAnimSpeed = _Animator.speed;
+        }
     }
 }

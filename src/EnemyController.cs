@@ -44,11 +44,14 @@ public class EnemyController : MonoBehaviour
         get { return m_IsDead; }
     }
 
+    /// <summary>
+    /// Fetched once; a destroyed enemy still answers with the updater that it had.
+    /// </summary>
     public AnimatorUpdater AnimatorUpdater
     {
         get
         {
-            if (m_Anim == null)
+            if (ReferenceEquals(m_Anim, null))
             {
                 m_Anim = GetComponent<AnimatorUpdater>();
             }

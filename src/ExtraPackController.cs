@@ -135,7 +135,7 @@ public class ExtraPackController : MonoBehaviour
     {
         // Chance grows with progress; with 10 phases at phase 5 the threshold is 50, so a roll of
         // 1 to 50 drops a crate. Scene index 2 never gets drops.
-        if (RandomNum() <= CountingPercent(_ChanceForItems, _CurrentPhase, _PhaseQuantity) && GameController.Instance.CurrentLoadedGameSceneIndex != 2)
+        if (RandomNum() <= CountingPercent(_ChanceForItems, phaseIndex, _PhaseQuantity) && GameController.Instance.CurrentLoadedGameSceneIndex != 2)
         {
             // The helicopter sound plays only when no crate is waiting, but the drop coroutine
             // starts either way and DropingBox ignores it if a crate is still out.

@@ -1,8 +1,9 @@
 using System;
 using System.IO;
-using System.Text;
+using System.Threading;
 using Host;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -11,7 +12,8 @@ namespace Tests
 {
     /// <summary>
     /// A run of the host as a player plays it: a fresh data folder, the first scene, then typed commands. The
-    /// text it returns holds what the host printed and the log messages, in order.
+    /// text it returns holds what the host printed and the log messages, in order. The game's network check goes
+    /// to a closed local port unless a LocalWeb serves it.
     /// </summary>
     public sealed class Play : IDisposable
     {
@@ -25,6 +27,10 @@ namespace Tests
             EnemyControllerPink.KilledQuantity = 0;
             DataFolder = dataFolder ?? Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
             Application.persistentDataPath = DataFolder;
+            if (Environment.GetEnvironmentVariable("WWW_BASE_URL") == null)
+            {
+                Environment.SetEnvironmentVariable("WWW_BASE_URL", "http://127.0.0.1:9");
+            }
             Application.logMessageReceived += OnLog;
             _session = new HostSession(_output);
             _session.Start();
@@ -63,8 +69,34 @@ namespace Tests
             return UnityEngine.Object.FindObjectOfType<T>();
         }
 
+        /// <summary>
+        /// Plays the step (a tenth of a second's wait by default) until done says so of what it printed, at most
+        /// the times given; returns what was printed.
+        /// </summary>
+        public string Until(Func<string, bool> done, int times, Func<string> step = null)
+        {
+            string output = string.Empty;
+            for (int i = 0; i < times && !done(output); i++)
+            {
+                output += Run(step == null ? "wait 0.1" : step());
+            }
+            return output;
+        }
+
+        /// <summary>
+        /// Gives a network answer real time to come; false, so that it can stand in a wait's condition.
+        /// </summary>
+        public static bool Nap()
+        {
+            Thread.Sleep(20);
+            return false;
+        }
+
         public void Dispose()
         {
+            Environment.SetEnvironmentVariable("WWW_BASE_URL", null);
+            Advertisement.adsAvailable = true;
+            Advertisement.nextResult = ShowResult.Finished;
             Application.logMessageReceived -= OnLog;
             _session.Dispose();
             Engine.Reset();
