@@ -47,7 +47,7 @@ namespace Tests
                 play.Run("wait 0.5");
                 Assert.Equal(1f, EnemyController.globalSpeedMultiplier);
 
-                // Y throws the grenade at it.
+                // Y throws the grenade at it: the blast and its burning particles kill it.
                 play.Until(o => EnemyNear(Camera.main.transform.position, 7f), 300);
                 Assert.Contains("HudGrenades: x 0", play.Run(AimAtEnemy() + "\nkey JoystickButton3\nkey JoystickButton2\nscreen"));
                 Assert.Contains("sound: GrenadeExplosionSound(Clone)", play.Run("wait 1.5"));

@@ -121,6 +121,8 @@ namespace Host.Scenes
             grenades.LeftHandPosition = Kit.Obj("LeftHand", rig, -0.3f, 1.4f, 0.4f).transform;
             grenades.ThrowForce = 3f;
             grenades.DmgDistance = 5f;
+            // The blast alone does not kill a pink: its burning particles finish it.
+            grenades.DmgFromGranade = 20;
             grenades.GrenadeExplodeSound = Kit.SoundPrefab("GrenadeExplosionSound", 2f);
 
             ExtraPackController pack = player.AddComponent<ExtraPackController>();
@@ -238,7 +240,7 @@ namespace Host.Scenes
                 GameObject explosion = Kit.Inactive(Kit.Obj("GrenadeExplosion", go.transform));
                 ParticleSystem particles = explosion.AddComponent<ParticleSystem>();
                 particles.loop = false;
-                particles.reach = 3f;
+                particles.reach = 4f;
                 explosion.AddComponent<DamageFromParticle>();
                 explosion.AddComponent<TimedDestroy>().destroyDelay = 1.5f;
             });
