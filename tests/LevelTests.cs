@@ -148,7 +148,6 @@ namespace Tests
             }
         }
 
-        // Fails: the A press that clicks Start also fires the held gun (src/BasicLauncher.cs, Update).
         [Fact]
         public void StartClickDoesNotAlsoFireTheGun()
         {
@@ -244,8 +243,6 @@ namespace Tests
             }
         }
 
-        // Fails: the pop-up hangs from the head (host/Scenes/MainScene.cs, PopUp(head.transform)), so the gaze
-        // never reaches YesButton or NoButton.
         [Fact]
         public void BackOpensThePausePopUpAndNoResumes()
         {
@@ -263,7 +260,6 @@ namespace Tests
             }
         }
 
-        // Fails for the same cause as the test above.
         [Fact]
         public void PopUpYesGoesBackToTheMenu()
         {

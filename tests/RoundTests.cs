@@ -95,7 +95,6 @@ public class RoundTests
         string next = play.Run("look ContinueButton\nwait 0.3\nkey JoystickButton0\nwait 3\nscreen");
         Assert.Contains("Scene: Level2 is loaded.", next);
         Assert.Contains("TutorialText", next);
-        // GameMenu.EnableStatsPanel refreshes the continue-from-wave button that a won round hides.
     }
 
     [Fact]
