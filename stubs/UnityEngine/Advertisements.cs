@@ -25,11 +25,6 @@ namespace UnityEngine.Advertisements
 
         private static bool initialized;
 
-        public static bool isInitialized
-        {
-            get { return initialized; }
-        }
-
         public static void Initialize(string gameId, bool testMode)
         {
             initialized = true;

@@ -156,11 +156,6 @@ namespace UnityEngine
             SetString(key, value.ToString());
         }
 
-        public static bool HasKey(string key)
-        {
-            return Values.ContainsKey(key);
-        }
-
         public static void Save()
         {
             File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
@@ -200,11 +195,6 @@ namespace UnityEngine
                 }
                 return _request.Exception == null ? "Request cancelled" : _request.Exception.GetBaseException().Message;
             }
-        }
-
-        public string text
-        {
-            get { return _request.Status == TaskStatus.RanToCompletion ? _request.Result : string.Empty; }
         }
 
         private static string Redirect(string url)

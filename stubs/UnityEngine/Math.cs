@@ -538,9 +538,7 @@ namespace UnityEngine
 
     public static class Mathf
     {
-        public const float PI = (float)Math.PI;
         public const float Infinity = float.PositiveInfinity;
-        public const float Deg2Rad = (float)(Math.PI / 180.0);
         public const float Rad2Deg = (float)(180.0 / Math.PI);
         // The smallest positive float, as in Unity (1.401298E-45).
         public static readonly float Epsilon = float.Epsilon;

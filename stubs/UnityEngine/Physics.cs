@@ -20,10 +20,6 @@ namespace UnityEngine
         public float distance;
         public Collider collider;
 
-        public Transform transform
-        {
-            get { return collider == null ? null : collider.transform; }
-        }
     }
 
     public class Collision
@@ -32,10 +28,6 @@ namespace UnityEngine
         public Collider collider { get; internal set; }
         public Vector3 relativeVelocity { get; internal set; }
 
-        public Transform transform
-        {
-            get { return gameObject.transform; }
-        }
     }
 
     public abstract class Collider : Component

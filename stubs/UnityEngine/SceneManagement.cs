@@ -35,19 +35,9 @@ namespace UnityEngine.SceneManagement
             get { return data == null ? null : data.name; }
         }
 
-        public int buildIndex
-        {
-            get { return data == null ? -1 : data.buildIndex; }
-        }
-
         public bool isLoaded
         {
             get { return data != null && data.isLoaded; }
-        }
-
-        public bool IsValid()
-        {
-            return data != null;
         }
     }
 
@@ -72,11 +62,6 @@ namespace UnityEngine.SceneManagement
             _registered.Add(new SceneData { name = name, buildIndex = buildIndex, build = build });
         }
 
-        public static int sceneCount
-        {
-            get { return _registered.FindAll(x => x.isLoaded).Count; }
-        }
-
         public static Scene GetActiveScene()
         {
             return new Scene(activeScene);
@@ -85,11 +70,6 @@ namespace UnityEngine.SceneManagement
         public static Scene GetSceneByName(string name)
         {
             return new Scene(_registered.Find(x => x.name == name));
-        }
-
-        public static Scene GetSceneAt(int index)
-        {
-            return new Scene(_registered.FindAll(x => x.isLoaded)[index]);
         }
 
         public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)

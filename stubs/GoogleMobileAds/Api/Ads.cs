@@ -1,41 +1,25 @@
 // Stand-in for the Google Mobile Ads plug-in (GoogleMobileAds.Api): ads load and show at once and are only logged.
 using System;
-using System.Collections.Generic;
 
 namespace GoogleMobileAds.Api
 {
+    /// <summary>
+    /// A request: the stand-in serves every request alike, so the test devices change nothing.
+    /// </summary>
     public class AdRequest
     {
         public const string TestDeviceSimulator = "SIMULATOR";
 
-        private readonly List<string> testDevices;
-
-        private AdRequest(List<string> testDevices)
-        {
-            this.testDevices = testDevices;
-        }
-
-        public List<string> TestDevices
-        {
-            get { return testDevices; }
-        }
-
         public class Builder
         {
-            private readonly List<string> testDevices = new List<string>();
-
             public Builder AddTestDevice(string deviceId)
             {
-                testDevices.Add(deviceId);
                 return this;
             }
 
-            /// <summary>
-            /// Each request gets its own copy, so later AddTestDevice calls do not change it.
-            /// </summary>
             public AdRequest Build()
             {
-                return new AdRequest(new List<string>(testDevices));
+                return new AdRequest();
             }
         }
     }
@@ -66,7 +50,6 @@ namespace GoogleMobileAds.Api
 
     public class AdFailedToLoadEventArgs : EventArgs
     {
-        public string Message { get; set; }
     }
 
     public class CustomNativeEventArgs : EventArgs
@@ -87,9 +70,6 @@ namespace GoogleMobileAds.Api
         }
 
         public event EventHandler<EventArgs> OnAdLoaded;
-#pragma warning disable 67 // Never raised: the stand-in's loads never fail.
-        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
-#pragma warning restore 67
 
         public void LoadAd(AdRequest request)
         {
