@@ -1,9 +1,5 @@
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.SceneManagement;
@@ -35,9 +31,7 @@ namespace Tests
                 play.Run(LevelOne + "key JoystickButton0\nwait 1.1\nhold JoystickButton0 0.6\nwait 1\nlook StoreActivator\nwait 0.3\nkey JoystickButton0\n"
                     + "look PistolItem\nwait 0.3\nkey JoystickButton0\nwait 2\nlook StartButton\nwait 0.3\nkey JoystickButton0");
                 play.Until(o => o.Contains("stats panel ON"), 400);
-                play.Until(o => web.Requests > 0 || Play.Nap(), 100);
-                Thread.Sleep(100);
-                play.Run("wait 0.1");
+                play.UntilAnswered(web);
                 Assert.True(web.Requests > 0);
                 Assert.False(GameObject.Find("ContinueFromWaveButton").GetComponent<BoxCollider>().enabled);
                 string back = play.Run("look BackToMenuButton\nwait 0.3\nkey JoystickButton0\nwait 0.5\nscreen");

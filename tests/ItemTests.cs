@@ -1,9 +1,5 @@
 using System;
 using System.Globalization;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
-using System.Threading.Tasks;
 using AlviLix.BasicApi;
 using UnityEngine;
 using UnityEngine.Advertisements;
@@ -168,9 +164,7 @@ namespace Tests
             {
                 play.Run(Opening + StartAttack);
                 play.Until(o => o.Contains("stats panel ON"), 600);
-                play.Until(o => web.Requests > 0 || Play.Nap(), 100);
-                Thread.Sleep(100);
-                play.Run("wait 0.1");
+                play.UntilAnswered(web);
                 Assert.True(web.Requests > 0);
                 Assert.False(GameObject.Find("ContinueFromWaveButton").GetComponent<BoxCollider>().enabled);
                 string replay = play.Run("look ContinueFromWaveButton\nwait 0.3\nkey JoystickButton0\nwait 1\nlook ReplayButton\nwait 0.3\nkey JoystickButton0\nwait 3");

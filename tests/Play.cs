@@ -84,6 +84,16 @@ namespace Tests
         }
 
         /// <summary>
+        /// Runs frames until the local server has had the game's network check, then lets the answer come in.
+        /// </summary>
+        public void UntilAnswered(LocalWeb web)
+        {
+            Until(o => web.Requests > 0 || Nap(), 100);
+            Thread.Sleep(100);
+            Run("wait 0.1");
+        }
+
+        /// <summary>
         /// Gives a network answer real time to come; false, so that it can stand in a wait's condition.
         /// </summary>
         public static bool Nap()

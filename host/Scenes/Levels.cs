@@ -274,22 +274,13 @@ namespace Host.Scenes
         private static EnemyController EatingPink(Transform level)
         {
             GameObject go = Kit.Obj("EatingPink", level, 4f, 0f, 12f);
-            go.tag = "Enemy";
-            Kit.Model(go);
-            Kit.Box(go, 0.8f, 1.6f, 0.6f).center = new Vector3(0f, 0.8f, 0f);
-            Animator animator = go.AddComponent<Animator>();
-            animator.Play("Eat");
-            animator.AddEvent("Run", 0.5f, "LookAt");
-            go.AddComponent<AnimatorUpdater>();
-            EnemyControllerEatingPink pink = go.AddComponent<EnemyControllerEatingPink>();
-            pink.Health = 30f;
-            pink.StartSpeed = 3f;
+            EnemyControllerEatingPink pink = Prefabs.Enemy<EnemyControllerEatingPink>(go, "Eat", 1.6f, 30f, 3f);
+            go.GetComponent<Animator>().AddEvent("Run", 0.5f, "LookAt");
             pink.DistanceToAttack = 1.5f;
             pink.PlayerWaypoint = level.Find("PlayerWaypoint").gameObject;
             pink.TimeToRun = new Vector2(4f, 8f);
             pink.RoarSound = Kit.SoundPrefab("RoarSound", 1.5f);
             pink.EatingSound = Kit.Source(go, "EatingSound", 3f, true, true);
-            Prefabs.HeadPart(go, 1.85f, 0.25f);
             return pink;
         }
 

@@ -51,7 +51,7 @@ namespace Host.Scenes
         /// <summary>
         /// An enemy's body: tagged Enemy, with its animator in startState, a body collider and a head part.
         /// </summary>
-        private static T Enemy<T>(GameObject go, string startState, float height, float health, float speed, bool skinned = false) where T : EnemyController
+        public static T Enemy<T>(GameObject go, string startState, float height, float health, float speed, bool skinned = false) where T : EnemyController
         {
             go.tag = "Enemy";
             if (skinned)
