@@ -83,18 +83,10 @@ public class WeaponItem : MonoBehaviour, IUiItem
 		//Wenn genug kash vorhanden, und das Weapon nicht schon verwendet wird
 		if (Singleton<GameSettings>.Instance.PlayerStats.Cash >= m_Weapon.price && currentGunItem != this)
 		{
-			// A fresh instance is made on each buy and handed to its slot inactive.
+			// A fresh instance is made on each buy and handed to the gun slot inactive.
 			CreateWeaponInstance();
 
-			// A rifle goes into the rifle slot, any other gun into the gun slot.
-			if (m_Weapon.weaponType == Weapon.WeaponType.Rifle)
-			{
-				Singleton<GameSettings>.Instance.WeaponController.RifleSlot = m_WeaponInstance;
-			}
-			else
-			{
-				Singleton<GameSettings>.Instance.WeaponController.GunSlot = m_WeaponInstance;
-			}
+			Singleton<GameSettings>.Instance.WeaponController.GunSlot = m_WeaponInstance;
 			Singleton<GameSettings>.Instance.WeaponStore.CurrentGun = this;
 			// Cash is taken only after the slot and current gun are set.
 			Singleton<GameSettings>.Instance.PlayerStats.SubCash(m_Weapon.price);

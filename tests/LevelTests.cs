@@ -211,7 +211,20 @@ namespace Tests
         }
 
         [Fact]
-        public void RifleTakesOverThenEmptyGunsSayNoAmmo()
+        public void RifleBoughtAloneIsInTheHandAndHitsForItsForce()
+        {
+            using (Play play = new Play())
+            {
+                play.Run(OpenStore + Click("NextArrow") + "key " + A + "\nwait 0.1\n" + Click("RifleItem") + Start + "wait 5\nlook Pink(Clone)\nkey " + A + "\nwait 0.3");
+                Assert.Equal(100, Stats.Cash);
+                Assert.Equal(Weapon.WeaponType.Rifle, Gun.weaponType);
+                Assert.True(Gun.gameObject.activeInHierarchy);
+                Assert.Contains(30f - Gun.attackForce, Object.FindObjectsOfType<EnemyController>().Select(e => e.Health));
+            }
+        }
+
+        [Fact]
+        public void RifleReplacesThePistolThenEmptyGunsSayNoAmmo()
         {
             using (Play play = new Play())
             {
@@ -219,7 +232,7 @@ namespace Tests
                 Assert.Equal(0, Stats.Cash);
                 Assert.Equal(Weapon.WeaponType.Rifle, Gun.weaponType);
                 Assert.True(Gun.gameObject.activeInHierarchy);
-                Assert.False(GameSettings.Instance.WeaponController.GunSlot.activeSelf);
+                Assert.False(Named("Pistol(Clone)").activeSelf);
 
                 string output = play.Run("look 0 60\nhold " + A + " 14\nscreen");
                 Assert.Equal(0, Stats.AmmoMagazines);
