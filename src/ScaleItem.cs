@@ -144,6 +144,8 @@ public class ScaleItem : UiBaseItem
 
 	private void Reset()
 	{
+		// Disabling a behaviour does not stop its coroutines.
+		StopAllCoroutines();
 		_IsCorRunning = false;
 		_WasOnSelect = false;
 		_WasOnDeselect = false;
