@@ -23,8 +23,10 @@ public class UiCreditsButton : MonoBehaviour, IUiItem
 
 	public virtual void OnDeselect()
 	{
-		PointerEventData data = new PointerEventData(EventSystem.current);
-		ExecuteEvents.Execute(selectable.gameObject, data, ExecuteEvents.pointerExitHandler);
+		if (selectable != null) {
+			PointerEventData data = new PointerEventData(EventSystem.current);
+			ExecuteEvents.Execute(selectable.gameObject, data, ExecuteEvents.pointerExitHandler);
+		}
 	}
 
 	public virtual void OnSelect()
