@@ -13,15 +13,20 @@ public class UiBaseItem : MonoBehaviour, IUiItem
 
     public virtual void OnClick()
     {
-        // Unlike OnSelect, there is no null check on selectable here.
-        PointerEventData data = new PointerEventData(EventSystem.current);
-        ExecuteEvents.Execute(selectable.gameObject, data, ExecuteEvents.pointerClickHandler);
+        if (selectable != null)
+        {
+            PointerEventData data = new PointerEventData(EventSystem.current);
+            ExecuteEvents.Execute(selectable.gameObject, data, ExecuteEvents.pointerClickHandler);
+        }
     }
 
     public virtual void OnDeselect()
     {
-        PointerEventData data = new PointerEventData(EventSystem.current);
-        ExecuteEvents.Execute(selectable.gameObject, data, ExecuteEvents.pointerExitHandler);
+        if (selectable != null)
+        {
+            PointerEventData data = new PointerEventData(EventSystem.current);
+            ExecuteEvents.Execute(selectable.gameObject, data, ExecuteEvents.pointerExitHandler);
+        }
     }
 
     public virtual void OnSelect()
