@@ -32,12 +32,15 @@ public class ScaleItem : UiBaseItem
 		}
 	}
 
+	private void Awake()
+	{
+		// Captured once, before a lock can disable the item; every scale step and Reset returns to this value.
+		_OriginalScale = transform.localScale;
+	}
+
 	protected override void  Start()
 	{
 		base.Start();
-
-		// Captured once; every scale step and Reset returns to this value.
-		_OriginalScale = transform.localScale;
 	}
 
 	public override void OnClick()
