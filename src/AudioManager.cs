@@ -79,6 +79,10 @@ public class AudioManager : Singleton<AudioManager>
                 elapsedTime += Time.deltaTime;
                 yield return null;
             }
+            if (audio != null)
+            {
+                audio.volume = 0;
+            }
         }
 
         if (audio != null && audio.volume <= 0)

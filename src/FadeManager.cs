@@ -52,6 +52,9 @@ public class FadeManager : MonoBehaviour
                 yield return null;
                 alpha += fadeSpeed;
             }
+            var fullColor = _sphereRenderer.material.color;
+            fullColor.a = 1f;
+            _sphereRenderer.material.color = fullColor;
 
         }
 

@@ -298,5 +298,18 @@ namespace Tests
                 Assert.Equal(1f, Time.timeScale);
             }
         }
+
+        [Fact]
+        public void PopUpFadeEndsOpaqueAndMenuMusicStopsInTheNextLevel()
+        {
+            using (Play play = new Play())
+            {
+                play.Run(Load + Skip + "wait 2\nkey JoystickButton6\nwait 1.2");
+                Assert.Equal(1f, Named("Fade").GetComponent<Renderer>().material.color.a);
+
+                play.Run(Click("YesButton") + "wait 4.5\n" + Load + "wait 2.5");
+                Assert.False(GameController.Instance.backgroundSound.isPlaying);
+            }
+        }
     }
 }
