@@ -37,6 +37,7 @@ public class CutsceneController : MonoBehaviour {
         if ((cutsceneData != null) && (cutsceneData.Count > 0)) {
             GameSettings.Instance.mainCamera.GetComponent<Camera>().farClipPlane = 1f;
 
+            _ClipIndex = 0;
             _ClipQuantity = cutsceneData.Count;
             _FinishCallback = callback;
             StartCoroutine(COR_UpdateScene());

@@ -50,6 +50,7 @@ public class LensFlareUpdater : MonoBehaviour, ILoading
     {
         if (_LensFlare)
         {
+            StopAllCoroutines();
             _LensFlare.brightness = brightnnes;
         }
     }

@@ -23,13 +23,13 @@ public class SimpleOcclusion : MonoBehaviour {
 
     void Update () {
 
-        // The frame that finds the camera skips culling; if the camera is missing and never
-        // cached, the loop below would use a null transform.
+        // The frame that finds the camera skips culling; while no camera is cached, nothing is
+        // culled.
         if (GameSettings.Instance.mainCamera != null && _cameraT == null)
         {
             _cameraT = GameSettings.Instance.mainCamera.transform;
         }
-        else
+        else if (_cameraT != null)
         {
             foreach (var renderer in _LevelRenderers)
             {
