@@ -2,8 +2,8 @@ using UnityEngine;
 using System;
 
 /// <summary>
-/// Samples key input once per frame into fields. While no player exists, the previous frame's
-/// values stay as they were.
+/// Samples key input once per frame into fields. While no player exists, the one-frame presses are
+/// cleared and the held attack value stays as it was.
 /// </summary>
 public class GameInput : Singleton<GameInput>
 {
@@ -96,6 +96,7 @@ public class GameInput : Singleton<GameInput>
 	{
 		if (Singleton<GameSettings>.Instance.player == null)
 		{
+			m_BackButtonDown = m_SlowMotionButtonDown = m_InteractkButtonDown = m_ConsoleButton = m_GrenadeThrowButton = m_PauseButton = m_HudButtonDown = false;
 			return;
 		}
 

@@ -19,9 +19,8 @@ public class MeteorsController : MonoBehaviour
             {
                 if(_CurrentTime <= 0)
                 {
-                    // The int Range excludes its max, so the last item is never picked while
-                    // others remain, and with one item left index 0 is used.
-                    int index = UnityEngine.Random.Range(0, meteors.Count -1);
+                    // The int Range excludes its max, so any listed meteor may be picked.
+                    int index = UnityEngine.Random.Range(0, meteors.Count);
                     var meteor = meteors[index].gameObject;
                     meteor.SetActive(true);
                     // Removing from the list means each meteor activates only once; the loop stops

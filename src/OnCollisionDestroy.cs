@@ -11,13 +11,15 @@ public class OnCollisionDestroy : MonoBehaviour
 
     public GameObject ExplosionParticle;
     public ParticleSystem SmokeParticle;
+    private bool _HasExploded;
 
     void OnCollisionEnter(Collision col )
     {
 
         // Magnitude is never negative, so every collision passes this check.
-        if (col.relativeVelocity.magnitude >= 0)
+        if (!_HasExploded && col.relativeVelocity.magnitude >= 0)
         {
+            _HasExploded = true;
 
             Instantiate(ExplosionParticle,transform.position,transform.rotation);
             Instantiate(SmokeParticle, transform.position, transform.rotation);
