@@ -88,9 +88,6 @@ public class ExtraPackController : MonoBehaviour
         _PlayerStatsAmmo = GameSettings.Instance.PlayerStats;
    
         StartCoroutine(COR_TakingItems());
-        // Set before the coroutine finishes, so a new drop may begin while the pickup texts are
-        // still showing.
-        _IsBoxTaken = true;
         Debug.Log("Item taken");
 
     }
@@ -121,6 +118,9 @@ public class ExtraPackController : MonoBehaviour
         AddSlowMotion(RandomItemDrawing((int)SlowMotionDraw.x, (int)SlowMotionDraw.y));
         yield return new WaitForSeconds(1);
         Destroy(_BoxModelClone.gameObject);
+        // Set only once the crate is gone, so a drop that lands while the pickup texts are
+        // still showing cannot replace the crate this reads.
+        _IsBoxTaken = true;
     }
 
     IEnumerator COR_ShowHud()

@@ -221,5 +221,23 @@ namespace Tests
         {
             return text.Split(part).Length - 1;
         }
+
+        [Fact]
+        public void ADropLandingWhileACrateIsTakenLeavesNoCrateBehind()
+        {
+            using (Play play = new Play())
+            {
+                play.Run(Opening);
+                ExtraPackController pack = Play.Find<ExtraPackController>();
+                pack.ChanceForExtraPackImplifier = 100;
+                play.Run(StartAttack + "wait 6");
+                GameObject crate = GameObject.Find("SupplyCrate(Clone)");
+                // The second phase's drop lands while this crate's pickup texts show.
+                pack.TimeToDropBox = 6.5f;
+                KillPhaseOne(play);
+                play.Run("look SupplyCrate(Clone)\nwait 0.3\nkey JoystickButton0\nwait 3");
+                Assert.True(crate == null);
+            }
+        }
     }
 }
