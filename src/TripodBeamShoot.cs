@@ -25,7 +25,7 @@ public class TripodBeamShoot : MonoBehaviour
     }
     public void CastShot()
     {
-        Instantiate(CastBeam, StartShootingPlace.transform.position, gameObject.transform.rotation);
+        Instantiate(CastBeam, StartShootingPlace.transform.position, StartShootingPlace.transform.rotation);
     }
     public void KillPlayer()
     {

@@ -216,7 +216,9 @@ public class RoundTests
         Assert.Equal(15f, Vector3.Distance(tripod.transform.position, new Vector3(300f, 0f, 0f)), 0.5f);
         play.Run("wait 0.9");
         Assert.NotNull(GameObject.Find("BeamWave(Clone)"));
-        Assert.NotNull(GameObject.Find("CastBeam(Clone)"));
+        Transform beam = GameObject.Find("CastBeam(Clone)").transform;
+        // The beam leaves the muzzle toward the player.
+        Assert.True(Vector3.Dot(beam.forward, (Play.Find<Player>().transform.position - beam.position).normalized) > 0.999f);
         Assert.False(Play.Find<Player>().IsDead);
         play.Run("wait 2");
         Assert.Contains("sound: TripodFireSound(Clone)", play.All);
