@@ -10,6 +10,7 @@ public class BasicBannerAd : MonoBehaviour
 {
     public string bannerAdUnitId = "YOUR_BANNER_AD_UNIT_ID";
     public string interstitialAdUnitId = "YOUR_INTERSTITIAL_AD_UNIT_ID";
+    public string rewardBasedVideoAdUnitId = "YOUR_REWARD_BASED_VIDEO_AD_UNIT_ID";
     public string androidTestDeviceID = "YOUR_TEST_DEVICE_ID";
 
     private AdRequest request;
@@ -75,7 +76,7 @@ public class BasicBannerAd : MonoBehaviour
         rewardBasedVideo.OnAdLoaded += HandleRewardBasedVideoAdLoaded;
 
         // Load a reward based video ad.
-        rewardBasedVideo.LoadAd(request, interstitialAdUnitId);
+        rewardBasedVideo.LoadAd(request, rewardBasedVideoAdUnitId);
     }
 
     private void HandleBannerAdLoaded(object sender, System.EventArgs args)

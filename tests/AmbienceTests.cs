@@ -24,7 +24,7 @@ namespace Tests
                     + "look RewardedVideoButton\nwait 0.3\nkey JoystickButton0\nwait 0.1");
                 Assert.Contains("Ad stand-in: banner YOUR_BANNER_AD_UNIT_ID (320x50) shown at Top", buttons);
                 Assert.Contains("Ad stand-in: interstitial YOUR_INTERSTITIAL_AD_UNIT_ID shown", buttons);
-                Assert.Contains("Ad stand-in: rewarded video YOUR_INTERSTITIAL_AD_UNIT_ID shown", buttons);
+                Assert.Contains("Ad stand-in: rewarded video YOUR_REWARD_BASED_VIDEO_AD_UNIT_ID shown", buttons);
 
                 // Killed in level 1 with no rewarded ad ready, the player can only go back to the menu: the loaded
                 // full-screen ad shows and a new one loads.
