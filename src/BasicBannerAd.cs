@@ -49,6 +49,11 @@ public class BasicBannerAd : MonoBehaviour
 
     private void RequestBanner()
     {
+        // The banner of an earlier press goes first.
+        if (bannerView != null)
+        {
+            bannerView.Destroy();
+        }
         // Create a 320x50 banner at the top of the screen.
         bannerView = new BannerView(bannerAdUnitId, AdSize.Banner, AdPosition.Top);
         // Called when an ad request has successfully loaded.
@@ -59,6 +64,11 @@ public class BasicBannerAd : MonoBehaviour
 
     private void RequestInterstitial()
     {
+        // The interstitial of an earlier press goes first.
+        if (interstitial != null)
+        {
+            interstitial.Destroy();
+        }
         // Create an interstitial.
         interstitial = new InterstitialAd(interstitialAdUnitId);
         // Called when an ad request has successfully loaded.
@@ -72,7 +82,9 @@ public class BasicBannerAd : MonoBehaviour
         // Get singleton reward based video ad reference.
         rewardBasedVideo = RewardBasedVideoAd.Instance;
 
-        // Called when an ad request has successfully loaded.
+        // Called when an ad request has successfully loaded; taken off first so that presses
+        // don't add it again to the singleton.
+        rewardBasedVideo.OnAdLoaded -= HandleRewardBasedVideoAdLoaded;
         rewardBasedVideo.OnAdLoaded += HandleRewardBasedVideoAdLoaded;
 
         // Load a reward based video ad.

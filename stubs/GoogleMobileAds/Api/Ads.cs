@@ -82,6 +82,11 @@ namespace GoogleMobileAds.Api
             UnityEngine.Debug.Log("Ad stand-in: banner " + adUnitId + " (" + adSize.Width + "x" + adSize.Height
                 + ") shown at " + position);
         }
+
+        public void Destroy()
+        {
+            UnityEngine.Debug.Log("Ad stand-in: banner " + adUnitId + " destroyed");
+        }
     }
 
     public class InterstitialAd
