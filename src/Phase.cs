@@ -118,7 +118,7 @@ public class Phase : MonoBehaviour
     private EnemyController Spawn()
     {
         var spawnData = RandSpawnPoints();
-        var enemy = RandEnemy(spawnData);
+        var enemy = spawnData != null ? RandEnemy(spawnData) : null;
 
 
         if(enemy && spawnData != null && spawnData.SpawnPoint)
