@@ -90,6 +90,7 @@ public class ContinueFromLastWaveButton : MonoBehaviour
         isInternetConnectionChecked = true;
         // Any request error, including a timeout, counts as no connection.
         isInternetConnection = (www.error == null);
+        www.Dispose();
 
         if(isInternetConnection && AdsManager.Instance.IsRewardedAdAvailable())
         {

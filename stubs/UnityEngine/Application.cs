@@ -206,5 +206,12 @@ namespace UnityEngine
             }
             return baseUrl.TrimEnd('/') + new Uri(url).PathAndQuery;
         }
+
+        /// <summary>
+        /// The request holds nothing native here, so there is nothing to release.
+        /// </summary>
+        public void Dispose()
+        {
+        }
     }
 }
