@@ -168,8 +168,9 @@ public class WeaponController : MonoBehaviour
     {     
 
         // Unity's bool conversion treats a destroyed weapon as null. A weapon disabled for lack of
-        // ammo is re-enabled and brought back once any ammo is available again.
-        if (m_CurrentWeapon && !m_CurrentWeapon.IsEnabled)
+        // ammo, and so swapped out of sight, is re-enabled and brought back once any ammo is
+        // available again; a shown weapon that the store disabled is left to UpdateWeaponState.
+        if (m_CurrentWeapon && !m_CurrentWeapon.IsEnabled && !m_CurrentGrabWeaponObject.activeSelf && !m_IsCorRunning)
         {
             if (Singleton<GameSettings>.Instance.PlayerStats.AmmoMagazines > 0 ||
                 m_CurrentWeapon.CurrentMagazineSize > 0)
@@ -218,12 +219,13 @@ public class WeaponController : MonoBehaviour
     {
         if (autoSwapWeapon)
         {
-            // Only start a swap when none is running: SwapWeapons stops all coroutines, so calling
-            // it every frame would keep restarting the swap.
+            // Only start a swap when none is running and the weapon is still shown: SwapWeapons
+            // stops all coroutines, so calling it every frame would keep restarting the swap, and
+            // a swap to nothing leaves the hidden weapon current.
             if (m_CurrentWeapon != null && m_CurrentWeapon.CurrentMagazineSize <= 0 && Singleton<GameSettings>.Instance.PlayerStats.AmmoMagazines <= 0)
             {
                 m_CurrentWeapon.DisableWeapon();
-                if (!m_IsCorRunning)
+                if (!m_IsCorRunning && m_CurrentGrabWeaponObject.activeSelf)
                     SwapWeapons(null, false);
             }
 

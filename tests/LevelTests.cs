@@ -232,7 +232,7 @@ namespace Tests
                 Assert.Equal(0, Stats.Cash);
                 Assert.Equal(Weapon.WeaponType.Rifle, Gun.weaponType);
                 Assert.True(Gun.gameObject.activeInHierarchy);
-                Assert.False(Named("Pistol(Clone)").activeSelf);
+                Assert.DoesNotContain(Resources.FindObjectsOfTypeAll<GameObject>(), go => go.name == "Pistol(Clone)");
 
                 string output = play.Run("look 0 60\nhold " + A + " 14\nscreen");
                 Assert.Equal(0, Stats.AmmoMagazines);
@@ -296,6 +296,17 @@ namespace Tests
                 play.Run(Load + "key " + A + "\nwait 1.2\nkey JoystickButton6\nwait 0.1");
                 Assert.False(Named("PopUpCanvas").activeSelf);
                 Assert.Equal(1f, Time.timeScale);
+            }
+        }
+
+        [Fact]
+        public void StoreKeepsTheBoughtGunDisabledAndItsHandleAtRest()
+        {
+            using (Play play = new Play())
+            {
+                play.Run(OpenStore + Click("PistolItem") + "wait 1.5");
+                Assert.False(Gun.IsEnabled);
+                Assert.Equal(1.4f, Named("WeaponHandle").transform.localPosition.y, 1);
             }
         }
     }
