@@ -76,6 +76,8 @@ public class SlowFastMotionEffect : MonoBehaviour
 
     private int _SlowMotionEffectCount;
 
+    private IEnumerator _FastResetEffect;
+
     public void DoFastMotionEffect()
     {
         // The list is refilled from the spawn system in ChangeEnemiesMotionAndColor, so clearing
@@ -91,7 +93,7 @@ public class SlowFastMotionEffect : MonoBehaviour
 
         // The fast effect waits fasteffectDuration after the fade in before reverting, since
         // COR_ResetEffect picks that field when isSlow is false.
-        StartCoroutine(COR_ResetEffect(fadeInTimeFast, this.fasteffectDuration, this.fadeOutTimeFast, false));
+        StartCoroutine(_FastResetEffect = COR_ResetEffect(fadeInTimeFast, this.fasteffectDuration, this.fadeOutTimeFast, false));
 
         //play sound
         Singleton<AudioManager>.Instance.Play(this.fastIn, transform.position, 1f);
@@ -392,9 +394,11 @@ public class SlowFastMotionEffect : MonoBehaviour
             }
         }
 
-        // Picking up an active gun ends the fast effect early through a forced reset.
+        // Picking up an active gun ends the fast effect early through a forced reset, which takes
+        // the place of the fast effect's own timed reset.
         if (_IsFastMotionEffectRunning && weaponController != null && weaponController.AnyGunIsActive)
         {
+            StopCoroutine(_FastResetEffect);
             ForceReset();
             _IsFastMotionEffectRunning = false;
             weaponController.RefreshWeaponsSwap();

@@ -221,5 +221,30 @@ namespace Tests
         {
             return text.Split(part).Length - 1;
         }
+
+        [Fact]
+        public void EmptyGunRestsAndAmmoBoughtBackEndsTheFastMotionForGood()
+        {
+            using (Play play = new Play())
+            {
+                play.Run(Opening + "look BuySlowToken\nwait 0.3\nkey JoystickButton0\n" + StartAttack + "look 0 -30\nkey JoystickButton3\n");
+                play.Until(o => o.Contains("START NEW PHASE"), 60, () => AimAtEnemy() + "\nhold JoystickButton0 0.5");
+                play.Run("key JoystickButton1");
+                play.Until(o => o.Contains("FastInSound"), 16, () => "look 0 60\nhold JoystickButton0 1");
+                // The empty gun is swapped out once, then the handle rests.
+                play.Run("wait 1");
+                Transform handle = GameObject.Find("WeaponHandle").transform;
+                Vector3 rest = handle.localPosition;
+                play.Run("wait 0.5");
+                Assert.Equal(rest, handle.localPosition);
+
+                // Ammo bought back shows the gun and ends the fast motion; its own timed end does not cut a slow motion short.
+                string output = play.Run("look StoreActivator\nwait 0.3\nkey JoystickButton0\nwait 0.5\nlook BuyAmmo\nwait 0.3\nkey JoystickButton0\nwait 1.5");
+                Assert.True(Play.Find<WeaponController>().CurrentWeapon.gameObject.activeSelf);
+                output += play.Run(StartAttack + "wait 2\nkey JoystickButton1\nwait 5");
+                Assert.Equal(1, Count(output, "sound: FastOutSound"));
+                Assert.True(EnemyController.globalSpeedMultiplier < 0.1f);
+            }
+        }
     }
 }
