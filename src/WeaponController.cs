@@ -156,8 +156,9 @@ public class WeaponController : MonoBehaviour
     /// </summary>
     public void ResetController()
     {
-        GunSlot = null;
-        RifleSlot = null;
+        // The fields, since the setters ignore null.
+        _GunSlot = null;
+        _RifleSlot = null;
         m_CurrentWeapon = null;
     }
 

@@ -309,5 +309,15 @@ namespace Tests
                 Assert.Equal(1.4f, Named("WeaponHandle").transform.localPosition.y, 1);
             }
         }
+
+        [Fact]
+        public void ReplayAfterDeathEmptiesTheGunSlot()
+        {
+            using (Play play = new Play())
+            {
+                play.Run(OpenStore + Click("PistolItem") + Start + "wait 30\n" + Click("ReplayButton") + "wait 3");
+                Assert.Null(GameSettings.Instance.WeaponController.GunSlot);
+            }
+        }
     }
 }
