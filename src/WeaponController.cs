@@ -177,7 +177,8 @@ public class WeaponController : MonoBehaviour
                 m_CurrentWeapon.CurrentMagazineSize > 0)
             {
                 m_CurrentWeapon.EnableWeapon();
-                SwapWeapons(GunSlot, false); 
+                // With no gun slot filled, the current weapon (default pistol or rifle) comes back.
+                SwapWeapons(GunSlot ? GunSlot : m_CurrentGrabWeaponObject, false); 
             }
         }                   
     }
