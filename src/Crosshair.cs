@@ -126,8 +126,8 @@ public class Crosshair : MonoBehaviour
             shouldShowWings = GameSettings.Instance.WeaponController.AnyGunIsActive;
         }
 
-        // Wings will only be shown if there is no active GUI
-        shouldShowWings &= !GameController.Instance.IsAnyGUIActive
+        // Wings will only be shown if there is no active GUI; && skips the rest without a controller
+        shouldShowWings = shouldShowWings && !GameController.Instance.IsAnyGUIActive
                           && !GameController.Instance.UiSelectorDetectedItem
                           && GameSettings.Instance.WeaponController.CurrentWeapon != null
                           && !GameSettings.Instance.WeaponController.CurrentWeapon.IsShotgun;
@@ -147,7 +147,7 @@ public class Crosshair : MonoBehaviour
         }
 
         // If it's a shotgun
-        if (GameSettings.Instance.WeaponController.CurrentWeapon != null
+        if (GameSettings.Instance.WeaponController && GameSettings.Instance.WeaponController.CurrentWeapon != null
             && GameSettings.Instance.WeaponController.CurrentWeapon.IsShotgun 
             && !_Wings.gameObject.activeSelf)
         {
