@@ -219,6 +219,9 @@ public class SlowFastMotionEffect : MonoBehaviour
                     elapsedTime += Time.deltaTime;
                     yield return new WaitForEndOfFrame();
                 }
+                // The loop ends with t below one, or never runs for a zero duration, so the target
+                // alpha is set here.
+                renderer.material.color = destinationColor;
 
                 // The sphere is deactivated only after the fade out ends. A fade in leaves it
                 // active.
