@@ -511,17 +511,20 @@ public class WeaponController : MonoBehaviour
     /// </summary>
     void OnKill()
     {
-        // On a kill, the held weapon gets a Rigidbody and the handle swaps to nothing. Skipped
-        // during a swap or when nothing is held.
+        // On a kill, the held weapon gets a Rigidbody (one only, over several kills) and the
+        // handle swaps to nothing. Skipped during a swap or when nothing is held.
         if (!m_IsCorRunning && m_CurrentGrabWeaponObject)
         {
-            m_CurrentGrabWeaponObject.AddComponent<Rigidbody>();
+            if (!m_CurrentGrabWeaponObject.GetComponent<Rigidbody>())
+                m_CurrentGrabWeaponObject.AddComponent<Rigidbody>();
             SwapWeapons(null, false);
         }
     }
 
     void OnDestroy()
     {
+        // The don't-save target is not destroyed with the scene.
+        Destroy(m_TargetObject);
         // GameSettings or Player may already be destroyed during teardown; Unity's null check
         // covers both.
         if (Singleton<GameSettings>.Instance && Singleton<GameSettings>.Instance.Player)
