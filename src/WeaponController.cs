@@ -156,8 +156,9 @@ public class WeaponController : MonoBehaviour
     /// </summary>
     public void ResetController()
     {
-        GunSlot = null;
-        RifleSlot = null;
+        // The fields, since the setters ignore null.
+        _GunSlot = null;
+        _RifleSlot = null;
         m_CurrentWeapon = null;
     }
 
@@ -168,14 +169,16 @@ public class WeaponController : MonoBehaviour
     {     
 
         // Unity's bool conversion treats a destroyed weapon as null. A weapon disabled for lack of
-        // ammo is re-enabled and brought back once any ammo is available again.
-        if (m_CurrentWeapon && !m_CurrentWeapon.IsEnabled)
+        // ammo, and so swapped out of sight, is re-enabled and brought back once any ammo is
+        // available again; a shown weapon that the store disabled is left to UpdateWeaponState.
+        if (m_CurrentWeapon && !m_CurrentWeapon.IsEnabled && !m_CurrentGrabWeaponObject.activeSelf && !m_IsCorRunning)
         {
             if (Singleton<GameSettings>.Instance.PlayerStats.AmmoMagazines > 0 ||
                 m_CurrentWeapon.CurrentMagazineSize > 0)
             {
                 m_CurrentWeapon.EnableWeapon();
-                SwapWeapons(GunSlot, false); 
+                // With no gun slot filled, the current weapon (default pistol or rifle) comes back.
+                SwapWeapons(GunSlot ? GunSlot : m_CurrentGrabWeaponObject, false); 
             }
         }                   
     }
@@ -218,12 +221,13 @@ public class WeaponController : MonoBehaviour
     {
         if (autoSwapWeapon)
         {
-            // Only start a swap when none is running: SwapWeapons stops all coroutines, so calling
-            // it every frame would keep restarting the swap.
+            // Only start a swap when none is running and the weapon is still shown: SwapWeapons
+            // stops all coroutines, so calling it every frame would keep restarting the swap, and
+            // a swap to nothing leaves the hidden weapon current.
             if (m_CurrentWeapon != null && m_CurrentWeapon.CurrentMagazineSize <= 0 && Singleton<GameSettings>.Instance.PlayerStats.AmmoMagazines <= 0)
             {
                 m_CurrentWeapon.DisableWeapon();
-                if (!m_IsCorRunning)
+                if (!m_IsCorRunning && m_CurrentGrabWeaponObject.activeSelf)
                     SwapWeapons(null, false);
             }
 
@@ -507,17 +511,20 @@ public class WeaponController : MonoBehaviour
     /// </summary>
     void OnKill()
     {
-        // On a kill, the held weapon gets a Rigidbody and the handle swaps to nothing. Skipped
-        // during a swap or when nothing is held.
+        // On a kill, the held weapon gets a Rigidbody (one only, over several kills) and the
+        // handle swaps to nothing. Skipped during a swap or when nothing is held.
         if (!m_IsCorRunning && m_CurrentGrabWeaponObject)
         {
-            m_CurrentGrabWeaponObject.AddComponent<Rigidbody>();
+            if (!m_CurrentGrabWeaponObject.GetComponent<Rigidbody>())
+                m_CurrentGrabWeaponObject.AddComponent<Rigidbody>();
             SwapWeapons(null, false);
         }
     }
 
     void OnDestroy()
     {
+        // The don't-save target is not destroyed with the scene.
+        Destroy(m_TargetObject);
         // GameSettings or Player may already be destroyed during teardown; Unity's null check
         // covers both.
         if (Singleton<GameSettings>.Instance && Singleton<GameSettings>.Instance.Player)

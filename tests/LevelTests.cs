@@ -232,7 +232,7 @@ namespace Tests
                 Assert.Equal(0, Stats.Cash);
                 Assert.Equal(Weapon.WeaponType.Rifle, Gun.weaponType);
                 Assert.True(Gun.gameObject.activeInHierarchy);
-                Assert.False(Named("Pistol(Clone)").activeSelf);
+                Assert.DoesNotContain(Resources.FindObjectsOfTypeAll<GameObject>(), go => go.name == "Pistol(Clone)");
 
                 string output = play.Run("look 0 60\nhold " + A + " 14\nscreen");
                 Assert.Equal(0, Stats.AmmoMagazines);
@@ -309,6 +309,27 @@ namespace Tests
 
                 play.Run(Click("YesButton") + "wait 4.5\n" + Load + "wait 2.5");
                 Assert.False(GameController.Instance.backgroundSound.isPlaying);
+            }
+        }
+
+        [Fact]
+        public void StoreKeepsTheBoughtGunDisabledAndItsHandleAtRest()
+        {
+            using (Play play = new Play())
+            {
+                play.Run(OpenStore + Click("PistolItem") + "wait 1.5");
+                Assert.False(Gun.IsEnabled);
+                Assert.Equal(1.4f, Named("WeaponHandle").transform.localPosition.y, 1);
+            }
+        }
+
+        [Fact]
+        public void ReplayAfterDeathEmptiesTheGunSlot()
+        {
+            using (Play play = new Play())
+            {
+                play.Run(OpenStore + Click("PistolItem") + Start + "wait 30\n" + Click("ReplayButton") + "wait 3");
+                Assert.Null(GameSettings.Instance.WeaponController.GunSlot);
             }
         }
     }
