@@ -38,15 +38,14 @@ public class GrenadeController : MonoBehaviour
     }
 
     /// <summary>
-    /// Only one grenade clone is tracked; a second throw before the first explodes replaces the
-    /// reference.
+    /// Only the last grenade clone is tracked for the throw; each grenade hands itself to Explosion.
     /// </summary>
     private void InstantiateGrenade()
     {
         _GrenadeClone = (GameObject)Instantiate(GrenadePrefab, LeftHandPosition.transform.position, transform.rotation);
     }
 
-    public void Explosion()
+    public void Explosion(GameObject grenade)
     {
 
         // Distance is measured from the grenade centre, so enemies at exactly DmgDistance are
@@ -55,7 +54,7 @@ public class GrenadeController : MonoBehaviour
         {
             if (enemy != null)
             {
-                float dist = Vector3.Distance(enemy.transform.position, _GrenadeClone.transform.position);
+                float dist = Vector3.Distance(enemy.transform.position, grenade.transform.position);
                 if (dist <= DmgDistance)
                 {
                     enemy.ApplyDamage(DmgFromGranade);
@@ -63,7 +62,7 @@ public class GrenadeController : MonoBehaviour
             }
         }
 
-        GameObject _GrenadeExplosion = _GrenadeClone.transform.GetChild(0).gameObject;
+        GameObject _GrenadeExplosion = grenade.transform.GetChild(0).gameObject;
         if(_GrenadeExplosion != null)
         {
             _GrenadeExplosion.SetActive(true);
@@ -71,14 +70,14 @@ public class GrenadeController : MonoBehaviour
             _GrenadeExplosion.transform.parent = null;
         }
         
-        AudioManager.Instance.Play(GrenadeExplodeSound, _GrenadeClone.transform.position, 1);
+        AudioManager.Instance.Play(GrenadeExplodeSound, grenade.transform.position, 1);
         _ExplosionCount++;
         if (_ExplosionCount == 25)
         {
             GameAchievements.Instance.Unlock("bomberman");
         }
 
-        Destroy(_GrenadeClone);
+        Destroy(grenade);
     }
 
     public void SendThemToHell()

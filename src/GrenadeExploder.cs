@@ -15,7 +15,7 @@ public class GrenadeExploder : MonoBehaviour
     {
         if (!_IsExploding && collision.gameObject.tag != "Player")
         {
-            _GrenadeController.Explosion();
+            _GrenadeController.Explosion(gameObject);
             _IsExploding = true;
         }
     }

@@ -77,6 +77,19 @@ namespace Tests
         }
 
         [Fact]
+        public void TwoGrenadesInTheAirEachExplodeWhereTheyLand()
+        {
+            using (Play play = new Play())
+            {
+                play.Run(Opening + "look BuyGrenade\nwait 0.3\nkey JoystickButton0\n" + StartAttack);
+                Play.Find<ExtraItemController>().GrenadeCoolDawn = 0f;
+                string blasts = play.Run("look 0 -30\nkey JoystickButton3\nlook 0 50\nkey JoystickButton3\nwait 3");
+                Assert.Equal(2, Count(blasts, "sound: GrenadeExplosionSound"));
+                Assert.Null(GameObject.Find("Grenade(Clone)"));
+            }
+        }
+
+        [Fact]
         public void SlowMotionDoesNotRestartWhileItRunsAndEndsWithoutErrors()
         {
             using (Play play = new Play())
