@@ -38,11 +38,6 @@ public class ScaleItem : UiBaseItem
 		_OriginalScale = transform.localScale;
 	}
 
-	protected override void  Start()
-	{
-		base.Start();
-	}
-
 	public override void OnClick()
 	{
 		if (!IsBlocked)
