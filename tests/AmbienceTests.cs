@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests
 {
-    // J16 ads and J18 level ambience.
+    // Ads and level ambience.
     public class AmbienceTests
     {
         private const string LevelOne = "wait 0.5\nlook Level1Button\nwait 0.3\nkey JoystickButton0\nwait 3\n";

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests
 {
-    // J10 items, J11 supply crate, J12 death and retry.
+    // Items, the supply crate, death and retry.
     public class ItemTests
     {
         private const string Opening = "wait 0.5\nlook Level1Button\nwait 0.3\nkey JoystickButton0\nwait 3\nkey JoystickButton0\nwait 8\n"
