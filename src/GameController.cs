@@ -99,18 +99,18 @@ public class GameController : Singleton<GameController>
 		}
 	}
 
-    private bool _UisSelectorDetectedItem;
+    private bool _UiSelectorDetectedItem;
 
     public bool UiSelectorDetectedItem
     {
         get
         {
-            return _UisSelectorDetectedItem;
+            return _UiSelectorDetectedItem;
         }
 
         set
         {
-            _UisSelectorDetectedItem = value;
+            _UiSelectorDetectedItem = value;
         }
     }
 
@@ -387,7 +387,7 @@ public class GameController : Singleton<GameController>
 	/// Fades only when a player exists. The callback runs after fadeSpeed seconds, whether or not a
 	/// fade ran.
 	/// </summary>
-	private void DoFadeOut(Action<bool> callback = null, bool paramater = false)
+	private void DoFadeOut(Action<bool> callback = null, bool parameter = false)
 	{
 		if (Singleton<GameSettings>.Instance.player)
 		{
@@ -396,7 +396,7 @@ public class GameController : Singleton<GameController>
 
         if (callback != null)
         {
-            this.StartCoroutine(fadeSpeed, callback, paramater);
+            this.StartCoroutine(fadeSpeed, callback, parameter);
         }
 
     }

@@ -56,7 +56,7 @@ public class GameSettings : Singleton<GameSettings>
 	private ExtraPackController _extraPackController;
 	private GrenadeController _GrenadeController;
 	private Player _player;
-    private PathsController _PathContoller;
+    private PathsController _PathController;
     private SubtitlesController _SubtitlesController;
 	private SlowFastMotionEffect _SlowFastEffect;
 	private HUD _HUD;
@@ -175,13 +175,13 @@ public class GameSettings : Singleton<GameSettings>
     {
 		get
 		{
-			if (_PathContoller == null)
+			if (_PathController == null)
 			{
 				// This one searches under EnemySystem instead of the player, so EnemySystem must
 				// be set first.
-				_PathContoller = EnemySystem.GetComponentInChildren<PathsController>();
+				_PathController = EnemySystem.GetComponentInChildren<PathsController>();
 			}
-			return _PathContoller;
+			return _PathController;
 		}
 	}
 
