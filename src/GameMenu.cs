@@ -109,9 +109,9 @@ public class GameMenu : Singleton<GameMenu>
     {
         if (this._StatsPanel)
         {
-            var player = Singleton<GameSettings>.Instance.PlayerStats;
+            var playerStats = Singleton<GameSettings>.Instance.PlayerStats;
             _StatsPanel.RefreshPanel(isRoundComplete);
-            _StatsPanel.SetStats(currentRound, roundQuantity, player.Points, player.Headshots, player.KilledEnemies);
+            _StatsPanel.SetStats(currentRound, roundQuantity, playerStats.Points, playerStats.Headshots, playerStats.KilledEnemies);
         }
     }
 
