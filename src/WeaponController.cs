@@ -187,7 +187,7 @@ public class WeaponController : MonoBehaviour
     {
         if (useDefaultPistol)
         {
-            DefaultGunSlot = Instantiate(defaultPistol, weaponHandle.transform.position, weaponHandle.transform.rotation) as GameObject;
+            DefaultGunSlot = Instantiate(defaultPistol, weaponHandle.transform.position, weaponHandle.transform.rotation);
             m_CurrentGrabWeaponObject = DefaultGunSlot;
             m_CurrentWeapon = DefaultGunSlot.GetComponent<Weapon>();
         }

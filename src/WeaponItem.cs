@@ -118,7 +118,7 @@ public class WeaponItem : MonoBehaviour, IUiItem
 
 	private void CreateWeaponInstance()
 	{
-		m_WeaponInstance = (GameObject)Instantiate(weaponPrefab);
+		m_WeaponInstance = Instantiate(weaponPrefab);
 		m_Weapon = m_WeaponInstance.GetComponent<Weapon>();
 		m_WeaponInstance.SetActive(false);
 	}
