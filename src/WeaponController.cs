@@ -401,12 +401,11 @@ public class WeaponController : MonoBehaviour
     /// <returns>The position.</returns>
     private Vector3 GetPosition()
     {
-        Vector3 _target = weaponHandle.transform.position;
-        float distance = Vector3.Distance(m_CurrentGrabWeaponObject.transform.position, _target);
+        Vector3 handlePosition = weaponHandle.transform.position;
+        float distance = Vector3.Distance(m_CurrentGrabWeaponObject.transform.position, handlePosition);
         // Step grows with the gap, and Lerp clamps t to 1. A 0.5-unit gap with speed 1 at 0.02 s
         // gives t = 0.01.
-        Vector3 targetPosition = Vector3.Lerp(m_CurrentGrabWeaponObject.transform.position, _target, distance * positionSpeed * Time.deltaTime);
-        return targetPosition;
+        return Vector3.Lerp(m_CurrentGrabWeaponObject.transform.position, handlePosition, distance * positionSpeed * Time.deltaTime);
     }
 
     /// <summary>
@@ -415,13 +414,11 @@ public class WeaponController : MonoBehaviour
     /// <returns>The rotation.</returns>
     private Quaternion GetRotation()
     {
-        Quaternion _target = weaponHandle.transform.rotation;
-        float angleDegree = Quaternion.Angle(m_CurrentGrabWeaponObject.transform.rotation, _target);
+        Quaternion handleRotation = weaponHandle.transform.rotation;
+        float angleDegree = Quaternion.Angle(m_CurrentGrabWeaponObject.transform.rotation, handleRotation);
 
         // Same scheme in degrees: 30° with speed 0.5 at 0.02 s gives t = 0.3.
-        Quaternion targetRotation = Quaternion.Lerp(m_CurrentGrabWeaponObject.transform.rotation, _target, angleDegree * rotationSpeed * Time.deltaTime);
-
-        return targetRotation;
+        return Quaternion.Lerp(m_CurrentGrabWeaponObject.transform.rotation, handleRotation, angleDegree * rotationSpeed * Time.deltaTime);
     }
 
     /// <summary>
@@ -430,12 +427,12 @@ public class WeaponController : MonoBehaviour
     private void SetInaccuracy()
     {
         float changeInAngleDegree = 0;
-        Quaternion _target = Singleton<GameSettings>.Instance.mainCamera.gameObject.transform.rotation;
+        Quaternion cameraRotation = Singleton<GameSettings>.Instance.mainCamera.gameObject.transform.rotation;
         if (m_TargetObject)
         {
             // Half the angle between the weapon and the camera, capped at 15. Turning fast widens
             // sway until the weapon catches up.
-            changeInAngleDegree = Quaternion.Angle(m_CurrentGrabWeaponObject.transform.rotation, _target);
+            changeInAngleDegree = Quaternion.Angle(m_CurrentGrabWeaponObject.transform.rotation, cameraRotation);
             changeInAngleDegree /= 2;
             changeInAngleDegree = (changeInAngleDegree < 15) ? changeInAngleDegree : 15;
         }
