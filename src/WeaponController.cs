@@ -307,28 +307,28 @@ public class WeaponController : MonoBehaviour
                 Debug.DrawLine(Singleton<GameSettings>.Instance.mainCamera.transform.position, m_TargetObject.transform.position, Color.red);
                 }
 
-                Transform Target = m_TargetObject.transform;
+                Transform target = m_TargetObject.transform;
                 // Sway is ±factor/210, scaled by 1 + distance/10. A factor of 21 at 20 units gives
-                // up to ±0.1 × 3 = ±0.3. Random.Range with ints excludes the maximum, so i is 1 or
+                // up to ±0.1 × 3 = ±0.3. Random.Range with ints excludes the maximum, so roll is 1 or
                 // 2.
                 float xDir = UnityEngine.Random.Range(-RotationInaccuracyFactor, RotationInaccuracyFactor) / 210;
                 float yDir = UnityEngine.Random.Range(-RotationInaccuracyFactor, RotationInaccuracyFactor) / 210;
                 distance /= 10f;
                 xDir *= (1 + distance);
                 yDir *= (1 + distance);
-                int i = UnityEngine.Random.Range(1, 3);
-                int d = (i == 1) ? 1 : -1;
-                xDir *= d;
-                i = UnityEngine.Random.Range(1, 3);
-                d = (i == 1) ? 1 : -1;
-                yDir *= d;
+                int roll = UnityEngine.Random.Range(1, 3);
+                int sign = (roll == 1) ? 1 : -1;
+                xDir *= sign;
+                roll = UnityEngine.Random.Range(1, 3);
+                sign = (roll == 1) ? 1 : -1;
+                yDir *= sign;
 
                 // No sway while any GUI is open.
                 if (!Singleton<GameController>.Instance.IsAnyGUIActive)
                 {
-                    Target.position += new Vector3(xDir, yDir, 0);
+                    target.position += new Vector3(xDir, yDir, 0);
                 }
-                weaponHandle.transform.LookAt(Target);
+                weaponHandle.transform.LookAt(target);
 
                 Debug.DrawRay(weaponHandle.transform.position, (weaponHandle.transform.forward * 100f), Color.yellow);
 
@@ -489,12 +489,11 @@ public class WeaponController : MonoBehaviour
     IEnumerator COR_MoveHandle(Vector3 newPos, Quaternion newRot, float duration)
     {
         float elapsedTime = 0.0f;
-        float time = duration;
-        while (elapsedTime < time)
+        while (elapsedTime < duration)
         {
             // Each frame lerps from the current pose with t rising from 0 towards 1, so the
             // movement eases out. A zero duration skips the loop.
-            float t = (elapsedTime / time);
+            float t = (elapsedTime / duration);
             weaponHandle.transform.localPosition = Vector3.Lerp(weaponHandle.transform.localPosition, newPos, t);
             weaponHandle.transform.localRotation = Quaternion.Lerp(weaponHandle.transform.localRotation, newRot, t);
             elapsedTime += Time.deltaTime;
