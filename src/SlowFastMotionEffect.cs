@@ -163,7 +163,7 @@ public class SlowFastMotionEffect : MonoBehaviour
         get { return _IsEffectRunning; }
     }
 
-    private void RestGraphicEffect()
+    private void ResetGraphicEffect()
     {
         if (this.graphicEffect != null)
         {
@@ -233,11 +233,11 @@ public class SlowFastMotionEffect : MonoBehaviour
         }
     }
 
-    private void DoAudioEffect(float duration, AudioMixerSnapshot shot)
+    private void DoAudioEffect(float duration, AudioMixerSnapshot snapshot)
     {
-        if (shot != null)
+        if (snapshot != null)
         {
-            shot.TransitionTo(duration);
+            snapshot.TransitionTo(duration);
         }
     }
 
@@ -362,7 +362,7 @@ public class SlowFastMotionEffect : MonoBehaviour
         DoAudioEffect(fadeOutDuration, this.normalSnapshot);
         // Enemies always revert over fadeOutTimeSlow rather than the fade out duration passed in.
         ChangeEnemiesMotionAndColor(100f, fadeOutTimeSlow, true);
-        RestGraphicEffect();
+        ResetGraphicEffect();
 
         if (isSlow)
         {
