@@ -195,7 +195,6 @@ public class SlowFastMotionEffect : MonoBehaviour
             if (renderer != null)
             {
                 float elapsedTime = 0f;
-                float time = fadeDuration;
 
                 // When fading in, alpha starts at 0 so the sphere appears gradually. The reset
                 // path keeps the current alpha and fades it down.
@@ -209,9 +208,9 @@ public class SlowFastMotionEffect : MonoBehaviour
                 var currentColor = renderer.sharedMaterial.color;
                 var destinationColor = new Color(currentColor.r, currentColor.g, currentColor.b, alpha);
 
-                while (elapsedTime < time)
+                while (elapsedTime < fadeDuration)
                 {
-                    var t = (elapsedTime / time);
+                    var t = (elapsedTime / fadeDuration);
                     // The lerp starts from the colour already set on the previous frame, so with a
                     // rising t the fade eases out and does not move linearly.
                     renderer.material.color = Color.Lerp(renderer.material.color, destinationColor, t);
@@ -294,15 +293,14 @@ public class SlowFastMotionEffect : MonoBehaviour
         var currentMultiplier = EnemyController.globalSpeedMultiplier;
 
         var elapsedTime = 0f;
-        var time = duration;
 
 
         // The loop stops early if the enemy is destroyed, but the final assignment below still
         // snaps the global multiplier to the target.
-        while (elapsedTime < time && enemy != null)
+        while (elapsedTime < duration && enemy != null)
         {
 
-            var t = (elapsedTime / time);
+            var t = (elapsedTime / duration);
             EnemyController.globalSpeedMultiplier = Mathf.Lerp(currentMultiplier, destinationSpeed, t);
 
             elapsedTime += Time.deltaTime;
@@ -318,12 +316,11 @@ public class SlowFastMotionEffect : MonoBehaviour
         // restores that enemy's normal speed.
         var destinationAnimSpeed = enemy.AnimatorUpdater.StartAnimSpeed * percent / 100f;
         var elapsedTime = 0f;
-        var time = duration;
 
-        while (elapsedTime < time && enemy != null)
+        while (elapsedTime < duration && enemy != null)
         {
 
-            var t = (elapsedTime / time);
+            var t = (elapsedTime / duration);
             enemy.AnimatorUpdater.SetAnimatorSpeed(Mathf.Lerp(enemy.AnimatorUpdater.CurrentAnimSpeed, destinationAnimSpeed, t));
 
             elapsedTime += Time.deltaTime;
