@@ -47,47 +47,47 @@ namespace UltraReal.WeaponSystem
                     // Reset per ray, so the !_Hit check below never blocks anything.
                     _Hit = false;
 
-                    int rndomNumberNeg = UnityEngine.Random.Range(0, 3);
+                    int signRoll = UnityEngine.Random.Range(0, 3);
 
                     // Range(0, 3) gives 0, 1 or 2 and only 1 means positive, so signs lean
                     // negative about two to one.
-                    int negPosNum = rndomNumberNeg == 1 ? 1 : -1;
+                    int angleSign = signRoll == 1 ? 1 : -1;
 
-                    rndomNumberNeg = UnityEngine.Random.Range(0, 3);
-                    int negPosNum2 = rndomNumberNeg == 1 ? 1 : -1;
+                    signRoll = UnityEngine.Random.Range(0, 3);
+                    int xSign = signRoll == 1 ? 1 : -1;
 
-                    rndomNumberNeg = UnityEngine.Random.Range(0, 3);
-                    int negPosNum3 = rndomNumberNeg == 1 ? 1 : -1;
+                    signRoll = UnityEngine.Random.Range(0, 3);
+                    int ySign = signRoll == 1 ? 1 : -1;
 
-                    rndomNumberNeg = UnityEngine.Random.Range(0, 3);
-                    int negPosNum4 = rndomNumberNeg == 1 ? 1 : -1;
+                    signRoll = UnityEngine.Random.Range(0, 3);
+                    int zSign = signRoll == 1 ? 1 : -1;
 
 
-                    Vector3 randomAxis = new Vector3(UnityEngine.Random.Range(0f, 1f) * negPosNum2, UnityEngine.Random.Range(0f, 1f) * negPosNum3, UnityEngine.Random.Range(0f, 1f) * negPosNum4);
+                    Vector3 randomAxis = new Vector3(UnityEngine.Random.Range(0f, 1f) * xSign, UnityEngine.Random.Range(0f, 1f) * ySign, UnityEngine.Random.Range(0f, 1f) * zSign);
                     // Rotation angle is up to AngleVariance times the inaccuracy factor over two,
                     // e.g. up to 7.5 degrees at factor 1.
-                    forwardVecNew = Quaternion.AngleAxis((UnityEngine.Random.Range(0f, negPosNum * AngleVariance * GameSettings.Instance.WeaponController.maxAttackInacuracyFactor / 2)), randomAxis) * forwardVec;
+                    forwardVecNew = Quaternion.AngleAxis((UnityEngine.Random.Range(0f, angleSign * AngleVariance * GameSettings.Instance.WeaponController.maxAttackInacuracyFactor / 2)), randomAxis) * forwardVec;
 
-                    Ray combinedRay = new Ray(GameSettings.Instance.WeaponController.weaponHandle.transform.position, forwardVecNew);
+                    Ray pelletRay = new Ray(GameSettings.Instance.WeaponController.weaponHandle.transform.position, forwardVecNew);
                     //cast the ray and make the animated shoot visible
 
-                    if (!_Hit && _hitPrefab != null && Physics.Raycast(combinedRay, out shootHit, _fireDistance) && GameSettings.Instance.WeaponController.CurrentWeapon)
+                    if (!_Hit && _hitPrefab != null && Physics.Raycast(pelletRay, out shootHit, _fireDistance) && GameSettings.Instance.WeaponController.CurrentWeapon)
                     {
-                        GameObject enemy = EncapsulateEnemyGO(shootHit.collider.gameObject);
+                        GameObject enemy = FindEnemyRoot(shootHit.collider.gameObject);
                         if (_Enemies != null && enemy)
                         {
                             // Pellets that hit the same enemy collect into one entry so damage and
                             // blood add up.
-                            EnemyTarget name = _Enemies.Find(x => x.enemy == enemy);
+                            EnemyTarget target = _Enemies.Find(x => x.enemy == enemy);
 
-                            if (name == null)
+                            if (target == null)
                             {
-                                name = new EnemyTarget(enemy);
-                                _Enemies.Add(name);
+                                target = new EnemyTarget(enemy);
+                                _Enemies.Add(target);
                             }
 
-                            name.AddDamage(attackForce);
-                            name.AddHitPoint(shootHit.point);
+                            target.AddDamage(attackForce);
+                            target.AddHitPoint(shootHit.point);
                             _crosshair = GameSettings.Instance.crosshair.GetComponent<Crosshair>();
                             _crosshair.StartUpdateCrosshairColor();
                         }
@@ -151,7 +151,7 @@ namespace UltraReal.WeaponSystem
             }
         }
 
-        private GameObject EncapsulateEnemyGO(GameObject child)
+        private GameObject FindEnemyRoot(GameObject child)
         {
             if (child)
             {
