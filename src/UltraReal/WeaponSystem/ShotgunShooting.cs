@@ -135,9 +135,7 @@ namespace UltraReal.WeaponSystem
 
             foreach (EnemyTarget enemy in _Enemies)
             {
-                List<Vector3> hitPoint = enemy.hitPoints;
-
-                foreach (Vector3 point in hitPoint)
+                foreach (Vector3 point in enemy.hitPoints)
                 {
                     Instantiate(_AlienBlood, point, Quaternion.FromToRotation(Vector3.forward, point.normalized));
                 }
