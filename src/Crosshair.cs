@@ -63,7 +63,7 @@ public class Crosshair : MonoBehaviour
             return;
         }
 
-        float distance = SetDistance();
+        float distance = GetDistance();
 
         //Position
         transform.position = _CameraFacing.transform.position + _CameraFacing.transform.rotation * Vector3.forward * distance;
@@ -85,7 +85,7 @@ public class Crosshair : MonoBehaviour
     /// Cast a ray from the camera center that tells where the gun is pointing.
     /// </summary>
     /// <returns>The distance that the crosshair should be</returns>
-    private float SetDistance()
+    private float GetDistance()
     {
         RaycastHit hit;
         float distance = 1;
@@ -95,9 +95,9 @@ public class Crosshair : MonoBehaviour
                 _CameraFacing.transform.rotation * Vector3.forward), out hit))
         {
             // Keep the crosshair further in front of the hit point while the game menu is open
-            float debugHACK_farmeAdjustment = GameMenu.Instance.IsActive ? 10f : 0.5f;
+            float offsetFromHit = GameMenu.Instance.IsActive ? 10f : 0.5f;
             // Distance = hit distance
-            distance = hit.distance - debugHACK_farmeAdjustment;
+            distance = hit.distance - offsetFromHit;
         }
         else
         {
