@@ -187,7 +187,7 @@ public class WeaponController : MonoBehaviour
     {
         if (useDefaultPistol)
         {
-            DefaultGunSlot = Instantiate(defaultPistol, weaponHandle.transform.position, weaponHandle.transform.rotation) as GameObject;
+            DefaultGunSlot = Instantiate(defaultPistol, weaponHandle.transform.position, weaponHandle.transform.rotation);
             m_CurrentGrabWeaponObject = DefaultGunSlot;
             m_CurrentWeapon = DefaultGunSlot.GetComponent<Weapon>();
         }
@@ -307,28 +307,28 @@ public class WeaponController : MonoBehaviour
                 Debug.DrawLine(Singleton<GameSettings>.Instance.mainCamera.transform.position, m_TargetObject.transform.position, Color.red);
                 }
 
-                Transform Target = m_TargetObject.transform;
+                Transform target = m_TargetObject.transform;
                 // Sway is ±factor/210, scaled by 1 + distance/10. A factor of 21 at 20 units gives
-                // up to ±0.1 × 3 = ±0.3. Random.Range with ints excludes the maximum, so i is 1 or
+                // up to ±0.1 × 3 = ±0.3. Random.Range with ints excludes the maximum, so roll is 1 or
                 // 2.
                 float xDir = UnityEngine.Random.Range(-RotationInaccuracyFactor, RotationInaccuracyFactor) / 210;
                 float yDir = UnityEngine.Random.Range(-RotationInaccuracyFactor, RotationInaccuracyFactor) / 210;
                 distance /= 10f;
                 xDir *= (1 + distance);
                 yDir *= (1 + distance);
-                int i = UnityEngine.Random.Range(1, 3);
-                int d = (i == 1) ? 1 : -1;
-                xDir *= d;
-                i = UnityEngine.Random.Range(1, 3);
-                d = (i == 1) ? 1 : -1;
-                yDir *= d;
+                int roll = UnityEngine.Random.Range(1, 3);
+                int sign = (roll == 1) ? 1 : -1;
+                xDir *= sign;
+                roll = UnityEngine.Random.Range(1, 3);
+                sign = (roll == 1) ? 1 : -1;
+                yDir *= sign;
 
                 // No sway while any GUI is open.
                 if (!Singleton<GameController>.Instance.IsAnyGUIActive)
                 {
-                    Target.position += new Vector3(xDir, yDir, 0);
+                    target.position += new Vector3(xDir, yDir, 0);
                 }
-                weaponHandle.transform.LookAt(Target);
+                weaponHandle.transform.LookAt(target);
 
                 Debug.DrawRay(weaponHandle.transform.position, (weaponHandle.transform.forward * 100f), Color.yellow);
 
@@ -401,12 +401,11 @@ public class WeaponController : MonoBehaviour
     /// <returns>The position.</returns>
     private Vector3 GetPosition()
     {
-        Vector3 _target = weaponHandle.transform.position;
-        float distance = Vector3.Distance(m_CurrentGrabWeaponObject.transform.position, _target);
+        Vector3 handlePosition = weaponHandle.transform.position;
+        float distance = Vector3.Distance(m_CurrentGrabWeaponObject.transform.position, handlePosition);
         // Step grows with the gap, and Lerp clamps t to 1. A 0.5-unit gap with speed 1 at 0.02 s
         // gives t = 0.01.
-        Vector3 targetPosition = Vector3.Lerp(m_CurrentGrabWeaponObject.transform.position, _target, distance * positionSpeed * Time.deltaTime);
-        return targetPosition;
+        return Vector3.Lerp(m_CurrentGrabWeaponObject.transform.position, handlePosition, distance * positionSpeed * Time.deltaTime);
     }
 
     /// <summary>
@@ -415,13 +414,11 @@ public class WeaponController : MonoBehaviour
     /// <returns>The rotation.</returns>
     private Quaternion GetRotation()
     {
-        Quaternion _target = weaponHandle.transform.rotation;
-        float angleDegree = Quaternion.Angle(m_CurrentGrabWeaponObject.transform.rotation, _target);
+        Quaternion handleRotation = weaponHandle.transform.rotation;
+        float angleDegree = Quaternion.Angle(m_CurrentGrabWeaponObject.transform.rotation, handleRotation);
 
         // Same scheme in degrees: 30° with speed 0.5 at 0.02 s gives t = 0.3.
-        Quaternion targetRotation = Quaternion.Lerp(m_CurrentGrabWeaponObject.transform.rotation, _target, angleDegree * rotationSpeed * Time.deltaTime);
-
-        return targetRotation;
+        return Quaternion.Lerp(m_CurrentGrabWeaponObject.transform.rotation, handleRotation, angleDegree * rotationSpeed * Time.deltaTime);
     }
 
     /// <summary>
@@ -430,12 +427,12 @@ public class WeaponController : MonoBehaviour
     private void SetInaccuracy()
     {
         float changeInAngleDegree = 0;
-        Quaternion _target = Singleton<GameSettings>.Instance.mainCamera.gameObject.transform.rotation;
+        Quaternion cameraRotation = Singleton<GameSettings>.Instance.mainCamera.gameObject.transform.rotation;
         if (m_TargetObject)
         {
             // Half the angle between the weapon and the camera, capped at 15. Turning fast widens
             // sway until the weapon catches up.
-            changeInAngleDegree = Quaternion.Angle(m_CurrentGrabWeaponObject.transform.rotation, _target);
+            changeInAngleDegree = Quaternion.Angle(m_CurrentGrabWeaponObject.transform.rotation, cameraRotation);
             changeInAngleDegree /= 2;
             changeInAngleDegree = (changeInAngleDegree < 15) ? changeInAngleDegree : 15;
         }
@@ -492,12 +489,11 @@ public class WeaponController : MonoBehaviour
     IEnumerator COR_MoveHandle(Vector3 newPos, Quaternion newRot, float duration)
     {
         float elapsedTime = 0.0f;
-        float time = duration;
-        while (elapsedTime < time)
+        while (elapsedTime < duration)
         {
             // Each frame lerps from the current pose with t rising from 0 towards 1, so the
             // movement eases out. A zero duration skips the loop.
-            float t = (elapsedTime / time);
+            float t = (elapsedTime / duration);
             weaponHandle.transform.localPosition = Vector3.Lerp(weaponHandle.transform.localPosition, newPos, t);
             weaponHandle.transform.localRotation = Quaternion.Lerp(weaponHandle.transform.localRotation, newRot, t);
             elapsedTime += Time.deltaTime;
