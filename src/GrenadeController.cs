@@ -42,7 +42,7 @@ public class GrenadeController : MonoBehaviour
     /// </summary>
     private void InstantiateGrenade()
     {
-        _GrenadeClone = (GameObject)Instantiate(GrenadePrefab, LeftHandPosition.transform.position, transform.rotation);
+        _GrenadeClone = Instantiate(GrenadePrefab, LeftHandPosition.transform.position, transform.rotation);
     }
 
     public void Explosion(GameObject grenade)

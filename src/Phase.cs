@@ -126,7 +126,7 @@ public class Phase : MonoBehaviour
             //Cria inimigo e encontra o Controller
             GameObject enemyInstance = Instantiate(enemy,
                                         spawnData.SpawnPoint.transform.position, 
-                                        spawnData.SpawnPoint.transform.rotation) as GameObject;
+                                        spawnData.SpawnPoint.transform.rotation);
 
             // The count rises only on successful spawns, so failed picks are retried until
             // EnemyQuantity is reached.

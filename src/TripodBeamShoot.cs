@@ -35,7 +35,7 @@ public class TripodBeamShoot : MonoBehaviour
     IEnumerator BeamSchooting()
     {
         while (!isShooting) {
-            GameObject go = Instantiate(BeamWave, StartShootingPlace.transform.position, StartShootingPlace.transform.rotation) as GameObject;
+            GameObject go = Instantiate(BeamWave, StartShootingPlace.transform.position, StartShootingPlace.transform.rotation);
             go.transform.parent = gameObject.transform;
             // Each beam wave is removed after one second.
             Destroy(go, 1);
