@@ -8,7 +8,7 @@ public class EnemyControllerGreyAlien : EnemyController {
 	/// <summary>
 	/// True means fully opaque: FadeOut needs true, FadeIn needs false, so the two calls alternate.
 	/// </summary>
-	bool _isFade = true;
+	bool _isOpaque = true;
 	bool _isRunning = true;
 	
 	public void Appear() 
@@ -39,9 +39,9 @@ public class EnemyControllerGreyAlien : EnemyController {
 	// Uses the renderer on this object if present, otherwise one in a child.
 	skinnedMeshRenderer = skinnedMeshRenderer?skinnedMeshRenderer:GetComponentInChildren<SkinnedMeshRenderer>();
 	Material mat = skinnedMeshRenderer?skinnedMeshRenderer.material:null;
-	// Without a material that has _Color, the fade is skipped and _isFade is left unchanged.
+	// Without a material that has _Color, the fade is skipped and _isOpaque is left unchanged.
 	bool canFade = mat && mat.HasProperty("_Color");
-	if(canFade && _isFade)
+	if(canFade && _isOpaque)
 		{
 		float t = 0;
 			while (t <= 1.0f)
@@ -58,7 +58,7 @@ public class EnemyControllerGreyAlien : EnemyController {
 			// 30 frames.
 			t += Time.deltaTime / time;
 			}
-			_isFade = false;
+			_isOpaque = false;
 		}
 }
 
@@ -68,7 +68,7 @@ IEnumerator COR_FadeIn(float time)
 	skinnedMeshRenderer = skinnedMeshRenderer?skinnedMeshRenderer:GetComponentInChildren<SkinnedMeshRenderer>();
 	Material mat = skinnedMeshRenderer?skinnedMeshRenderer.material:null;
 	bool canFade = mat && mat.HasProperty("_Color");
-	if(canFade && !_isFade)
+	if(canFade && !_isOpaque)
 		{
 		float t = 0;
 			while (t <= 1.0f)
@@ -83,7 +83,7 @@ IEnumerator COR_FadeIn(float time)
 			yield return null;
 			t += Time.deltaTime / time;
 			}
-			_isFade = true;
+			_isOpaque = true;
 		}
 }
 
