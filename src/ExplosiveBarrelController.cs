@@ -8,26 +8,26 @@ public class ExplosiveBarrelController : MonoBehaviour
 	public GameObject SmokeParticle;
 	public GameObject ExplosionSound;
 
-	bool ExplodeOnce;
+	bool _canExplode;
 	EnemySpawnSystem _EnemySpawnSystem;
 	public float RangeOfDamage = 5;
 	public int Damage = 70;
 
 	void Awake()
 	{
-		ExplodeOnce = true;
+		_canExplode = true;
 	}
 
 	public void ApplyDamage(object info)
 	{
 		// Only the first hit explodes; the flag blocks chain reactions from hitting this barrel
 		// again.
-		if (ExplodeOnce)
+		if (_canExplode)
 		{
 			_EnemySpawnSystem = Singleton<GameSettings>.Instance.EnemySystem;
 			StartCoroutine(VisualExplosion());
 			AreaDamage();
-			ExplodeOnce = false;
+			_canExplode = false;
 		}
 	}
 
