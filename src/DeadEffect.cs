@@ -41,7 +41,7 @@ public class DeadEffect : MonoBehaviour {
 
 	}
 
-	IEnumerator _bloodEfect(){
+	IEnumerator COR_BloodEffect(){
 		bloodParticle.Play();
 		yield return new WaitForSeconds(0.4f);
 		bloodParticle.Stop();
@@ -53,7 +53,7 @@ public class DeadEffect : MonoBehaviour {
 	IEnumerator COR_DeadEffect(){
 		yield return new WaitForSeconds(1.0f);
 		dyingSound.Play();
-		StartCoroutine(_bloodEfect());
+		StartCoroutine(COR_BloodEffect());
 		StartCoroutine(COR_OpenStatsPanel());
 		yield return new WaitForSeconds(0.5f);
 		_fadeOut.DoFade(0.01f, false); 
