@@ -62,12 +62,12 @@ public class GrenadeController : MonoBehaviour
             }
         }
 
-        GameObject _GrenadeExplosion = grenade.transform.GetChild(0).gameObject;
-        if(_GrenadeExplosion != null)
+        GameObject grenadeExplosion = grenade.transform.GetChild(0).gameObject;
+        if(grenadeExplosion != null)
         {
-            _GrenadeExplosion.SetActive(true);
+            grenadeExplosion.SetActive(true);
             // Unparented so the blast effect survives destroying the grenade below.
-            _GrenadeExplosion.transform.parent = null;
+            grenadeExplosion.transform.parent = null;
         }
         
         AudioManager.Instance.Play(GrenadeExplodeSound, grenade.transform.position, 1);
