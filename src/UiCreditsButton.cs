@@ -11,7 +11,7 @@ using System.Collections;
 public class UiCreditsButton : MonoBehaviour, IUiItem
 {
     protected Selectable selectable;
-    private Collider _Collieder;
+    private Collider _Collider;
 
 	public float enableDelay = 0.2f;
 
@@ -48,11 +48,11 @@ public class UiCreditsButton : MonoBehaviour, IUiItem
 			enabled = false;
 		}
 
-        _Collieder = GetComponent<Collider>();
+        _Collider = GetComponent<Collider>();
 
-        if (_Collieder != null)
+        if (_Collider != null)
         {
-            _Collieder.enabled = false;
+            _Collider.enabled = false;
             StartCoroutine(COR_Delay());
         }
 
@@ -67,6 +67,6 @@ public class UiCreditsButton : MonoBehaviour, IUiItem
 
         OnDeselect();
 
-        _Collieder.enabled = true;
+        _Collider.enabled = true;
     }
 }
