@@ -7,7 +7,7 @@ using System;
 /// </summary>
 public class GameInput : Singleton<GameInput>
 {
-	private bool m_InteractkButtonDown;
+	private bool m_InteractButtonDown;
 	private bool m_SlowMotionButtonDown;
 	private bool m_BackButtonDown;
 	private bool m_AttackButton;
@@ -21,7 +21,7 @@ public class GameInput : Singleton<GameInput>
 	{
 		get
 		{
-			return m_InteractkButtonDown;
+			return m_InteractButtonDown;
 		}
 	}
 
@@ -96,7 +96,7 @@ public class GameInput : Singleton<GameInput>
 	{
 		if (Singleton<GameSettings>.Instance.player == null)
 		{
-			m_BackButtonDown = m_SlowMotionButtonDown = m_InteractkButtonDown = m_ConsoleButton = m_GrenadeThrowButton = m_PauseButton = m_HudButtonDown = false;
+			m_BackButtonDown = m_SlowMotionButtonDown = m_InteractButtonDown = m_ConsoleButton = m_GrenadeThrowButton = m_PauseButton = m_HudButtonDown = false;
 			return;
 		}
 
@@ -104,7 +104,7 @@ public class GameInput : Singleton<GameInput>
 		// stays true while the key is held.
 		m_BackButtonDown = Input.GetKeyDown(InputManagerJC.Instance.buttonBack);
 			m_SlowMotionButtonDown = Input.GetKeyDown(InputManagerJC.Instance.buttonB);
-			m_InteractkButtonDown = Input.GetKeyDown(InputManagerJC.Instance.buttonA);
+			m_InteractButtonDown = Input.GetKeyDown(InputManagerJC.Instance.buttonA);
 			m_AttackButton = Input.GetKey(InputManagerJC.Instance.buttonA);
 			m_ConsoleButton = Input.GetKeyDown(InputManagerJC.Instance.buttonLeftBumper);
 			m_GrenadeThrowButton = Input.GetKeyDown(InputManagerJC.Instance.buttonY);
