@@ -26,7 +26,7 @@ public class CutsceneController : MonoBehaviour {
 
     private int _ClipIndex;
     private int _ClipQuantity;
-    private AudioSource _CurrentAudioClip;
+    private AudioSource _CurrentAudioSource;
     private Action _FinishCallback;
     private bool _IsVoiceOverRunning;
     private float _InteractHoldDuration;
@@ -51,8 +51,8 @@ public class CutsceneController : MonoBehaviour {
     }
 
     public void ForceStop() {
-        if (_CurrentAudioClip != null) {
-            AudioManager.Instance.Stop(_CurrentAudioClip, 2f);
+        if (_CurrentAudioSource != null) {
+            AudioManager.Instance.Stop(_CurrentAudioSource, 2f);
         }
         SubtitlesController subtitles = GameSettings.Instance.SubtitlesController;
         if (subtitles) {
@@ -83,20 +83,20 @@ public class CutsceneController : MonoBehaviour {
         if (subtitles != null) {
             subtitles.SetCutSceneImage(comixImage);
             while (_ClipIndex < _ClipQuantity) {
-                _CurrentAudioClip = AudioManager.Instance.Play(cutsceneData[_ClipIndex].voiceOverClip, transform.position);
+                _CurrentAudioSource = AudioManager.Instance.Play(cutsceneData[_ClipIndex].voiceOverClip, transform.position);
                 subtitles.ShowText(cutsceneData[_ClipIndex].subtitles, true);
                 // Timing counts frame time instead of polling the AudioSource, so the subtitle
                 // hides after the clip length and the next line starts after the delay too.
                 // Example: 3s clip, 1.5s delay gives the hide at 3s and the next line at 4.5s plus
                 // a frame.
-                float currentClipLenght = _CurrentAudioClip.clip.length;
+                float currentClipLength = _CurrentAudioSource.clip.length;
                 float currentClipTime = 0;
-                while (currentClipTime < currentClipLenght) {
+                while (currentClipTime < currentClipLength) {
                     currentClipTime += Time.deltaTime;
                     yield return null;
                 }
                 subtitles.HideText();
-                while (currentClipTime < currentClipLenght + cutsceneData[_ClipIndex].delay) {
+                while (currentClipTime < currentClipLength + cutsceneData[_ClipIndex].delay) {
                     currentClipTime += Time.deltaTime;
                     yield return null;
                 }
