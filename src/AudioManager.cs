@@ -54,7 +54,7 @@ public class AudioManager : Singleton<AudioManager>
 
 	GameObject CreateSoundInstance(GameObject prefab)
 	{
-		GameObject soundInstance = (GameObject)Instantiate(prefab);
+		GameObject soundInstance = Instantiate(prefab);
 		soundInstance.name = prefab.name;		
 
 		return soundInstance;
