@@ -14,7 +14,7 @@ public class HitText : MonoBehaviour
 	public float TextMoveUpDuration = 1f;
 	public Vector3 PositionOffset = Vector3.zero;
 
-	public void SpawnText(Vector3 position, Quaternion rotation, string mesage)
+	public void SpawnText(Vector3 position, Quaternion rotation, string message)
 	{
 		textGO = new GameObject();
 		textGO.transform.position = position + Vector3.up + PositionOffset;
@@ -35,7 +35,7 @@ public class HitText : MonoBehaviour
         textComponent.font = TextFont;
 		// Uses the font's own material so the text renders with the right glyph atlas.
 		textRenderer.material = textComponent.font.material;
-		textComponent.text = mesage;
+		textComponent.text = message;
 		textComponent.characterSize = TextSize;
         StartCoroutine(COR_FadeText(textGO, textComponent));
     }
