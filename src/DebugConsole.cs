@@ -27,12 +27,12 @@ public class DebugConsole : MonoBehaviour {
 		if(enableStackTrace)
 			{
 			stack = stackTrace;
-			consoleTextField[indexInTable].text = TextWraping(debugOutput) +" "+ stack +" "+ type.ToString();
+			consoleTextField[indexInTable].text = TextWrapping(debugOutput) +" "+ stack +" "+ type.ToString();
 			}
 
 		else
 			{
-			consoleTextField[lastTableIndex].text = TextWraping(debugOutput) +" "+ type.ToString();
+			consoleTextField[lastTableIndex].text = TextWrapping(debugOutput) +" "+ type.ToString();
 			indexInTable--;  
 			}
 
@@ -92,7 +92,7 @@ public class DebugConsole : MonoBehaviour {
 			}
 	}
 
-	string TextWraping(string str)
+	string TextWrapping(string str)
 	{
 	// Only messages of 50 characters or more are broken, once, after the 50th character.
 	if(str == null || str.Length < 50)
