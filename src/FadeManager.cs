@@ -14,18 +14,18 @@ public class FadeManager : MonoBehaviour
     }
 
 
-    public void DoFade(float fadeSpeed, bool inOrOut)
+    public void DoFade(float fadeSpeed, bool vanish)
     {
         // Stopping earlier fades keeps two coroutines from fighting over the alpha.
         StopAllCoroutines();
-        StartCoroutine(Fade(fadeSpeed, inOrOut));
+        StartCoroutine(Fade(fadeSpeed, vanish));
     }
 
-    private IEnumerator Fade(float fadeSpeed, bool inOrOut)
+    private IEnumerator Fade(float fadeSpeed, bool vanish)
     {
         _sphereRenderer.enabled = true;
 
-        if (inOrOut)    //wanish
+        if (vanish)    //wanish
         {
             // Fade out always starts at full alpha; with a speed of 0.1 it takes about eleven
             // frames, then the renderer is hidden.
