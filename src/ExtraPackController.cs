@@ -71,7 +71,7 @@ public class ExtraPackController : MonoBehaviour
         {
             // Spawn point is distanceFromPlayer ahead and heightOfInstantiate above this
             // transform, e.g. 2 forward and 5 up with the defaults.
-            _BoxModelClone = Instantiate(boxModel, transform.position + transform.forward * distanceFromPlayer + transform.up * heightOfInstantiate, transform.rotation) as GameObject;
+            _BoxModelClone = Instantiate(boxModel, transform.position + transform.forward * distanceFromPlayer + transform.up * heightOfInstantiate, transform.rotation);
             Debug.Log("Extra box droped");
             Debug.Log(CountingPercent(_ChanceForItems, _CurrentPhase, _PhaseQuantity) + " %");
 

@@ -23,7 +23,7 @@ public class Meteor : MonoBehaviour
         {
             if(_BurnInterval <= 0)
             {
-                effect = Instantiate(destroyEffect, transform.position, transform.rotation) as GameObject;
+                effect = Instantiate(destroyEffect, transform.position, transform.rotation);
                 // Parented so the burn effects move and are destroyed with the meteor.
                 effect.transform.parent = transform;
 
