@@ -153,8 +153,7 @@ public class ExtraPackController : MonoBehaviour
     /// </summary>
     private int RandomItemDrawing(int min, int max)
     {
-        int quan = UnityEngine.Random.Range(min, max);
-        return quan;
+        return UnityEngine.Random.Range(min, max);
     }
 
     //Dodaje amunicje, granaty i SlowMotiony do postaci
@@ -211,8 +210,7 @@ public class ExtraPackController : MonoBehaviour
     {
         // Integer division: Range(1, 100) gives 1 to 99, and with an implifier of 2 a roll of 99
         // becomes 49, raising drop odds.
-        float rand = UnityEngine.Random.Range(1, 100) / ChanceForExtraPackImplifier;
-        return rand;
+        return UnityEngine.Random.Range(1, 100) / ChanceForExtraPackImplifier;
     }
 
     IEnumerator COR_DroppingBox()
