@@ -92,13 +92,12 @@ public class LightUpdater : MonoBehaviour
     /// </summary>
     private Color MoveTowards(Color current, Color target, Color speed, float delta)
     {
-        var x = Mathf.MoveTowards(current.r, target.r, speed.r * delta);
-        var y = Mathf.MoveTowards(current.g, target.g, speed.g * delta);
-        var z = Mathf.MoveTowards(current.b, target.b, speed.b * delta);
-        var w = Mathf.MoveTowards(current.a, target.a, speed.a * delta);
+        var r = Mathf.MoveTowards(current.r, target.r, speed.r * delta);
+        var g = Mathf.MoveTowards(current.g, target.g, speed.g * delta);
+        var b = Mathf.MoveTowards(current.b, target.b, speed.b * delta);
+        var a = Mathf.MoveTowards(current.a, target.a, speed.a * delta);
 
-        Color newColor = new Color(x, y ,z ,w);
-        return newColor;
+        return new Color(r, g, b, a);
     }
 
     private Color CalculateColorSpeed(Color current, Color target, float length)
@@ -108,8 +107,7 @@ public class LightUpdater : MonoBehaviour
         var b = CalculateSpeed(current.b, target.b, length);
         var a = CalculateSpeed(current.a, target.a, length);
 
-        var newColor = new Color(r, g, b, a);
-        return newColor;
+        return new Color(r, g, b, a);
     }
 
     /// <summary>
