@@ -72,7 +72,7 @@ public static class MonoBehaviourExtensions
     public static T GetComponentInParents<T>(this MonoBehaviour mb) where T : Component
     {
         //Declare component, default is null
-        T component = (T)(object)null;
+        T component = null;
 
         // The search starts at the parent, so a component on mb's own game object is never
         // returned.
