@@ -1,16 +1,16 @@
 using UnityEngine;
 
 public class ExtraItemPackActivator : MonoBehaviour,IUiItem {
-	bool isEnable;
+	bool itemsTaken;
 	
 	#region IUiItem implementation
 	public void OnClick ()
 	{
 		// Takes the items on the first click only; later clicks do nothing.
-		if(!isEnable)
+		if(!itemsTaken)
 			{
 		Singleton<GameSettings>.Instance.ExtraPackController.TakingItems();
-		isEnable=true;
+		itemsTaken=true;
 			}
 	}
 	public void OnSelect ()
